@@ -1,0 +1,40 @@
+using System;
+using System.Linq;
+using System.Windows.Data;
+
+namespace FenvaLix.SLDEditor.Converters.MultiSetting
+{
+    public class DoubleToStringMultiConverter : IMultiValueConverter
+    {
+        /// <summary>
+        /// Shows the shared value as text, or an empty string when the selected items differ.
+        /// </summary>
+        public object Convert(object[] values, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            if (values.Count() == 1)
+                return $"{values[0]}";
+            else
+                return values.Distinct().Count() == 1 ? $"{values[0]}" : string.Empty;
+        }
+
+        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
+        {
+            if (!int.TryParse($"{parameter}", out int n))
+                return new object[] { };
+
+            var result = new object[n];
+            // Text that does not parse writes 0.0 to every item rather than leaving them
+            // unchanged.
+            var number = double.TryParse($"{value}", out double bnumber)
+                ? bnumber
+                : 0.0;
+
+            foreach (var i in Enumerable.Range(0, n))
+            {
+                result[i] = number;
+            }
+
+            return result;
+        }
+    }
+}
