@@ -56,7 +56,7 @@ namespace FenvaLix.SLDEditor.Biz
             CheckSeletedItem?.Invoke();
         }
 
-        public static void OnlyCrateCanvasItems(this ObservableCollection<ContentControl> it, List<object> newItems, Action<AStuffComponent> CreateComponent, Action CheckSeletedItem)
+        public static void OnlyCrateCanvasItems(this ObservableCollection<ContentControl> it, List<object> newItems, Action<AStuffComponent> CreateComponent, Action CheckSeletedItem = null)
         {
             foreach (var item in newItems.OfType<AStuffComponent>())
             {

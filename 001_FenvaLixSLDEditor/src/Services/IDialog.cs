@@ -10,6 +10,10 @@ namespace FenvaLix.SLDEditor.Services
     {
         object DataContext { get; set; }
 
+        string Title { get; set; }
+
+        System.Action CloseCallback { get; set; }
+
         bool Activate();
 
         void Show();

@@ -70,7 +70,7 @@ namespace FenvaLix.SLDEditor.Templates
                 Ctrl.IsMoveThumb = false;
                 // Reports the move as a delta from the snapshot, only when the thumb flag is set,
                 // and clears the flag so a follow-up property change does not report it twice.
-                LocationChanged?.Invoke(this, Point.Subtract(new Point(Ctrl.LocX, Ctrl.LocY), _beforePos));
+                LocationChanged?.Invoke(this, (Point)Point.Subtract(new Point(Ctrl.LocX, Ctrl.LocY), _beforePos));
             }
             Canvas.SetLeft(this, Ctrl.LocX);
             Canvas.SetTop(this, Ctrl.LocY);
@@ -84,7 +84,7 @@ namespace FenvaLix.SLDEditor.Templates
                 Ctrl.IsWidthThumb = false;
                 // The second point is the change in size, from the size captured before Width
                 // changed to the current control size.
-                WidthChanged?.Invoke(this, (Point.Subtract(new Point(Ctrl.LocX, Ctrl.LocY), _beforePos),
+                WidthChanged?.Invoke(this, ((Point)Point.Subtract(new Point(Ctrl.LocX, Ctrl.LocY), _beforePos),
                     new Point(Width - _beforeWidth.Width, Height - _beforeWidth.Height)));
             }
         }

@@ -818,6 +818,7 @@ namespace FenvaLix.SLDEditor.ViewModels
         { 
             item.LatticeMoveSize = ModelItem.LatticeMoveSize; 
             var csDes = new SLDContentControl(item); 
+            csDes.SettingItems = SettingElement.CreateSettingItems(csDes.Ctrl);
 
             csDes.FocusChangedContentControl += (ss, ee) =>  
             { 
@@ -950,6 +951,7 @@ namespace FenvaLix.SLDEditor.ViewModels
             ModelItem.SettingViewVisible = sld == null ? Visibility.Collapsed : Visibility.Visible; 
             if (sld == null) 
                 return; 
+            ModelItem.SettingView.SetSLDComponent(sld);
 
             // When the item is already the SelectedItem, assigning it again would not fire a
             // change, so focus is raised directly instead.
@@ -1022,7 +1024,7 @@ namespace FenvaLix.SLDEditor.ViewModels
  
             // Lines with no size, or shorter than 8 px along their axis, are discarded instead of
             // being created.
-            if (LineCtrl.ActualWidth == 0 || LineCtrl.ActualHeight == 0 || (LineCtrl.LineState == LineType.Horizontal && LineCtrl.Width < 8) || (LineCtrl.LineState == LineType.Vertical && LineCtrl.Height < 8))
+            if (LineCtrl.ActualWidth == 0 || LineCtrl.ActualHeight == 0 || (LineCtrl.LineState == LinearState.Horizontal && LineCtrl.Width < 8) || (LineCtrl.LineState == LinearState.Vertical && LineCtrl.Height < 8))
             { 
                 RemoveDrawingLine(); 
                 return; 

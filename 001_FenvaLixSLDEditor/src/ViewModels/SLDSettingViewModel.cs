@@ -64,6 +64,7 @@ namespace FenvaLix.SLDEditor.ViewModels
             ModelItems.SLD = item;
             ModelItems.SettingItems.Clear();
             item.SettingItems.ToList().ForEach(f => ModelItems.SettingItems.Add(f));
+            ModelItems.BindSettingItems();
         }
 
         /// <summary>

@@ -24,10 +24,10 @@ namespace FenvaLix.SLDEditor.ViewModels
 
         private SLDContentControl _sld;
         private ISettingElement _selectedMenuItem;
-        private MessageExtention _msgEx;
+        private MessageExtention _msgEx = new MessageExtention();
         public bool IsRedoUndoActive;
 
-        public ObservableCollection<ISettingElement> SettingItems { get; set; }
+        public ObservableCollection<ISettingElement> SettingItems { get; set; } = new ObservableCollection<ISettingElement>();
         public ObservableCollection<SLDContentControl> SelectedItems { get; set; }
         public SLDContentControl SLD
         {
@@ -74,6 +74,14 @@ namespace FenvaLix.SLDEditor.ViewModels
 
         private void SelectedItems_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
+            BindSettingItems();
+        }
+
+        /// <summary>
+        /// Binds the shown rows to the whole selection; also run when the rows are replaced.
+        /// </summary>
+        public void BindSettingItems()
+        {
             // An empty selection leaves the rows showing their previous values rather than
             // clearing them.
             if (SelectedItems == null || SelectedItems.Count == 0)
@@ -115,7 +123,8 @@ namespace FenvaLix.SLDEditor.ViewModels
         private void Cb_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             //바인드 중이 아니라면 아이템 터치에 대한 메시지 보냄
-            if (!IsRedoUndoActive)
+            // Rows no longer shown keep their bindings, so only a shown row reports.
+            if (!IsRedoUndoActive && SettingItems.Any(f => f.Content == sender))
                 _msgEx.SendActionCompleteMessage();
         }
 

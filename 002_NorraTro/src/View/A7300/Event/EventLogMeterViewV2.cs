@@ -275,7 +275,6 @@ namespace NorraTro.View.A7300.Event
             {
                 var row = new DataGridViewRow();
                 row.CreateCells(this.dvEvent);
-                row.Selected = false;
 
                 _SharedV2.MakeEventTimeInfo(item.EventUtc, out var header, out var tooltip);
 

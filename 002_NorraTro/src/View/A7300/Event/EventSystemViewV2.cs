@@ -215,7 +215,6 @@ namespace NorraTro.View.A7300.Event {
                 DataGridViewRow row = new DataGridViewRow();
                 row.CreateCells( this.dvEvent );
 
-                row.Selected = false;
 
                 string time;
                 string timeHint;

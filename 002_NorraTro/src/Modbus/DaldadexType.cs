@@ -1,0 +1,10 @@
+namespace NorraTro.Modbus
+{
+    /// <summary>
+    /// Meter models the viewer reads backups of.
+    /// </summary>
+    public enum DaldadexType
+    {
+        A7300,
+    }
+}
