@@ -20,6 +20,7 @@ namespace FenvaLix.SLDEditor.Command
         public static readonly DependencyProperty ClickProperty = Register(ButtonBase.ClickEvent);
         public static readonly DependencyProperty CheckedProperty = Register(ToggleButton.CheckedEvent);
         public static readonly DependencyProperty UncheckedProperty = Register(ToggleButton.UncheckedEvent);
+        public static readonly DependencyProperty KeyDownProperty = Register(UIElement.KeyDownEvent);
         public static readonly DependencyProperty PreviewKeyDownProperty = Register(UIElement.PreviewKeyDownEvent);
         public static readonly DependencyProperty PreviewMouseDownProperty = Register(UIElement.PreviewMouseDownEvent);
         public static readonly DependencyProperty PreviewMouseUpProperty = Register(UIElement.PreviewMouseUpEvent);
@@ -32,6 +33,7 @@ namespace FenvaLix.SLDEditor.Command
         public static void SetClick(UIElement element, ICommand value) => element.SetValue(ClickProperty, value);
         public static void SetChecked(UIElement element, ICommand value) => element.SetValue(CheckedProperty, value);
         public static void SetUnchecked(UIElement element, ICommand value) => element.SetValue(UncheckedProperty, value);
+        public static void SetKeyDown(UIElement element, ICommand value) => element.SetValue(KeyDownProperty, value);
         public static void SetPreviewKeyDown(UIElement element, ICommand value) => element.SetValue(PreviewKeyDownProperty, value);
         public static void SetPreviewMouseDown(UIElement element, ICommand value) => element.SetValue(PreviewMouseDownProperty, value);
         public static void SetPreviewMouseUp(UIElement element, ICommand value) => element.SetValue(PreviewMouseUpProperty, value);

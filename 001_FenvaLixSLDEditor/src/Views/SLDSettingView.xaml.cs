@@ -1,5 +1,4 @@
 using System.Windows;
-using System.Windows.Input;
 
 using FenvaLix.SLDEditor.ViewModels;
 
@@ -16,11 +15,6 @@ namespace FenvaLix.SLDEditor.Views
             // Requires App.Services to be initialised before the main window creates this settings
             // panel.
             DataContext = App.Services.GetService( typeof( SLDSettingViewModel ) );
-        }
-
-        private void IvSetting_MouseDown(object sender, MouseButtonEventArgs e)
-        {
-            ((SLDSettingViewModel)DataContext).ModelItems.IvSetting_MouseDown.Execute(e);
         }
     }
 }

@@ -47,7 +47,7 @@ namespace NorraTro.Primitives.Comtrade
                 w.WriteLine(Text(c.StationName) + "," + Text(c.DeviceID) + "," + c.RevisionYear.ToString().TrimStart('_'));
                 w.WriteLine($"{c.ChannelTotal},{c.AnalogChannelCount}A,{c.StatusChannelCount}D");
                 foreach (var a in c.AnalogChannelInfoList)
-                    w.WriteLine(string.Join(",", a.Index, Text(a.ID), "", "", Text(a.Unit), Num(a.A), Num(a.B), 0, -32767, 32767,
+                    w.WriteLine(string.Join(",", a.Index, Text(a.ID), "", "", Text(a.Unit), Num(a.A), Num(a.B), "0,-32767,32767",
                         Num(a.Primary), Num(a.Secondary), a.PS == DataScalingIndentifier.PRIMARY ? "P" : "S"));
                 foreach (var d in c.StatusChannelInfoList)
                     w.WriteLine(string.Join(",", d.Index, Text(d.ID), "", "", d.NormalState ? 1 : 0));
@@ -69,8 +69,8 @@ namespace NorraTro.Primitives.Comtrade
                 using (var w = new StreamWriter(stream, Encoding.ASCII, 4096, true) { NewLine = "\r\n" })
                 {
                     foreach (var s in this.Data.SampleDataList)
-                        w.WriteLine(string.Join(",", new long[] { s.Index, s.TimeStamp }
-                            .Concat(s.AnalogValues.Select(f => (long)f)).Concat(s.StatusValues.Select(f => f ? 1L : 0L))));
+                        w.WriteLine(string.Join(",", new long[] { s.Index, s.TimeStamp }.Concat(s.AnalogValues.Select(f => (long)f))
+                            .Concat(s.StatusValues.Select(f => f ? 1L : 0L)).Select(f => Num(f))));
                 }
                 return;
             }

@@ -2,6 +2,8 @@ using NorraTro.Presentation;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace NorraTro.View.Common
@@ -39,17 +41,19 @@ namespace NorraTro.View.Common
         {
             var rows = new List<int>();
             var marks = new List<Color?>();
-            int first = 0;
+            int first = -1;
             foreach (DataGridViewRow row in dv.Rows)
             {
                 if (!row.Visible)
                     continue;
-                if (row.Index == dv.FirstDisplayedScrollingRowIndex)
+                // The first row Displayed, not FirstDisplayedScrollingRowIndex: Mono never updates
+                // that one.
+                if (first < 0 && row.Displayed)
                     first = rows.Count;
                 rows.Add(row.Index);
                 marks.Add(this.GetColor(this.MakeKey(row)));
             }
-            mm.SetMarks(rows.ToArray(), marks.ToArray(), first, dv.DisplayedRowCount(false));
+            mm.SetMarks(rows.ToArray(), marks.ToArray(), Math.Max(0, first), dv.DisplayedRowCount(false));
         }
 
         /// <summary>
@@ -70,6 +74,17 @@ namespace NorraTro.View.Common
                 top = previous;
             }
             dv.FirstDisplayedScrollingRowIndex = top;
+
+            // Mono's setter above only stores the index: its grid scrolls on its scroll bar's Scroll
+            // event, which code cannot raise, so its handler is called directly.
+            var bar = dv.Controls.OfType<VScrollBar>().FirstOrDefault();
+            var scroll = typeof(DataGridView).GetMethod("OnVScrollBarScroll", BindingFlags.Instance | BindingFlags.NonPublic);
+            if (bar != null && scroll != null)
+            {
+                int offset = dv.Rows.Cast<DataGridViewRow>().Take(top).Where(f => f.Visible).Sum(f => f.Height);
+                bar.Value = Math.Max(bar.Minimum, Math.Min(bar.Maximum - bar.LargeChange + 1, offset));
+                scroll.Invoke(dv, new object[] { bar, new ScrollEventArgs(ScrollEventType.ThumbPosition, bar.Value) });
+            }
             this.UpdateFrom(mm, dv);
         }
 

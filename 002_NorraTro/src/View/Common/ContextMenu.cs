@@ -41,10 +41,15 @@ namespace NorraTro.View.Common
         };
 
         /// <summary>
-        /// Opens the list with its top left corner at (x, y) of control.
+        /// Opens the list with its top left corner at (x, y) of control; hides it when it is open.
         /// </summary>
         public void Show(Control control, int x, int y)
         {
+            if (this.DropDown.Visible)
+            {
+                this.DropDown.Hide();
+                return;
+            }
             this.DropDown.ClientSize = new Size(this.InnerControl.Width + 2, this.InnerControl.Height + 2);
             this.DropDown.Location = control.PointToScreen(new Point(x, y));
             this.DropDown.Show(control.FindForm());
@@ -85,7 +90,7 @@ namespace NorraTro.View.Common
         {
             for (int i = 0; i < names.Count; i++)
             {
-                var box = new UserDropCheckbox { Text = names[i], Checked = true, Bounds = new Rectangle(6, 3 + i * ROW, width - 8, ROW) };
+                var box = new UserDropCheckbox { Text = names[i], Checked = true, Bounds = new Rectangle(4, 3 + i * ROW, width - 6, ROW), Padding = new Padding(0, 0, 14, 0), AutoEllipsis = true };
                 box.CheckedChanged += (ss, ee) => onChanged();
                 menu.InnerControl.Controls.Add(box);
             }
@@ -94,11 +99,11 @@ namespace NorraTro.View.Common
         }
 
         /// <summary>
-        /// Draws a colour swatch at the right end of the box.
+        /// Draws a colour swatch at the right end of the box (in its right padding).
         /// </summary>
         public static void PaintLegend(this UserDropCheckbox sender, PaintEventArgs e, Color color)
         {
-            var r = new Rectangle(sender.Width - 16, (sender.Height - 10) / 2, 12, 10);
+            var r = new Rectangle(sender.Width - 13, (sender.Height - 10) / 2, 10, 10);
             using (var brush = new SolidBrush(color))
                 e.Graphics.FillRectangle(brush, r);
             e.Graphics.DrawRectangle(Pens.DimGray, r);

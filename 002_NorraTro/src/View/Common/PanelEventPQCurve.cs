@@ -68,7 +68,7 @@ namespace NorraTro.View.Common
             var g = e.Graphics;
             var r = this.ClientRectangle;
             var area = Rectangle.FromLTRB(r.Left + 56, r.Top + 34, r.Right - 24, r.Bottom - 40);
-            var yMax = this._shownType == InnerCurveType.SEMI_F47 ? 120f : 500f;
+            var yMax = this._shownType == InnerCurveType.SEMI_F47 ? 150f : 500f;
             var yStep = this._shownType == InnerCurveType.SEMI_F47 ? 10 : 50;
             g.TextRenderingHint = TextRenderingHint.AntiAliasGridFit;
 

@@ -1,5 +1,4 @@
 using NorraTro.Modbus.A7300.Event.Meter;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
