@@ -53,6 +53,8 @@ namespace NorraTro.View.Common
                 rows.Add(row.Index);
                 marks.Add(this.GetColor(this.MakeKey(row)));
             }
+            // The map spans the grid: Mono does not stretch an anchored control while it is hidden.
+            mm.Height = dv.Height;
             mm.SetMarks(rows.ToArray(), marks.ToArray(), Math.Max(0, first), dv.DisplayedRowCount(false));
         }
 
@@ -78,7 +80,7 @@ namespace NorraTro.View.Common
             // Mono's setter above only stores the index: its grid scrolls on its scroll bar's Scroll
             // event, which code cannot raise, so its handler is called directly.
             var bar = dv.Controls.OfType<VScrollBar>().FirstOrDefault();
-            var scroll = typeof(DataGridView).GetMethod("OnVScrollBarScroll", BindingFlags.Instance | BindingFlags.NonPublic);
+            var scroll = typeof(DataGridView).GetMethod("OnVScrollBarScroll", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(object), typeof(ScrollEventArgs) }, null);
             if (bar != null && scroll != null)
             {
                 int offset = dv.Rows.Cast<DataGridViewRow>().Take(top).Where(f => f.Visible).Sum(f => f.Height);
