@@ -16,9 +16,9 @@ namespace NorraTro.Tests
 {
     public class ControlsTests
     {
-        static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        internal static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
-        static void Pump(Func<bool> done)
+        internal static void Pump(Func<bool> done)
         {
             var sw = Stopwatch.StartNew();
             while (!done() && sw.ElapsedMilliseconds < 5000)

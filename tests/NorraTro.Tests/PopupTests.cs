@@ -19,7 +19,7 @@ namespace NorraTro.Tests
         static List<Wrapper<T>> Wrap<T>(T data) => new List<Wrapper<T>> { new Wrapper<T> { Data = data } };
 
         // Only the phase lines are drawn in colour; frame, grid and text are grey.
-        static bool HasPhaseLines(Control c)
+        internal static bool HasPhaseLines(Control c)
         {
             using (var b = new Bitmap(c.Width, c.Height))
             {
