@@ -8,15 +8,9 @@ namespace NorraTro.Presentation
     /// A button with a drop-down arrow that opens a list or popup. Checked draws it pressed; the
     /// owner sets it (a click does not toggle it).
     /// </summary>
-    public class UserButtonDrop : Control
+    public class UserButtonDrop : UserHoverControl
     {
-        bool _hover;
         bool _checked;
-
-        public UserButtonDrop()
-        {
-            this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
-        }
 
         public StringAlignment Alignment { get; set; }
 
@@ -28,32 +22,12 @@ namespace NorraTro.Presentation
             set { this._checked = value; this.Invalidate(); }
         }
 
-        protected override void OnMouseEnter(EventArgs e)
-        {
-            this._hover = true;
-            this.Invalidate();
-            base.OnMouseEnter(e);
-        }
-
-        protected override void OnMouseLeave(EventArgs e)
-        {
-            this._hover = false;
-            this.Invalidate();
-            base.OnMouseLeave(e);
-        }
-
-        protected override void OnEnabledChanged(EventArgs e)
-        {
-            this.Invalidate();
-            base.OnEnabledChanged(e);
-        }
-
         protected override void OnPaint(PaintEventArgs e)
         {
             var g = e.Graphics;
             var b = this.BackColor;
             // Pressed: a darker face; under the mouse: the lighter theme colour.
-            var face = this._checked ? Color.FromArgb(b.R * 4 / 5, b.G * 4 / 5, b.B * 4 / 5) : this._hover && this.Enabled ? this.ThemeBorderColor : b;
+            var face = this._checked ? Color.FromArgb(b.R * 4 / 5, b.G * 4 / 5, b.B * 4 / 5) : this.Hover && this.Enabled ? this.ThemeBorderColor : b;
             using (var brush = new SolidBrush(face))
                 g.FillRectangle(brush, this.ClientRectangle);
             using (var pen = new Pen(this._checked ? Color.FromArgb(98, 107, 122) : this.ThemeBorderColor))

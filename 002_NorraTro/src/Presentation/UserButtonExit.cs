@@ -8,13 +8,10 @@ namespace NorraTro.Presentation
     /// <summary>
     /// A close button drawn as a cross; red under the mouse.
     /// </summary>
-    public class UserButtonExit : Control
+    public class UserButtonExit : UserHoverControl
     {
-        bool _hover;
-
         public UserButtonExit()
         {
-            this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
             this.Cursor = Cursors.Hand;
         }
 
@@ -23,27 +20,13 @@ namespace NorraTro.Presentation
         /// </summary>
         public bool IsContents { get; set; }
 
-        protected override void OnMouseEnter(EventArgs e)
-        {
-            this._hover = true;
-            this.Invalidate();
-            base.OnMouseEnter(e);
-        }
-
-        protected override void OnMouseLeave(EventArgs e)
-        {
-            this._hover = false;
-            this.Invalidate();
-            base.OnMouseLeave(e);
-        }
-
         protected override void OnPaint(PaintEventArgs e)
         {
             var g = e.Graphics;
-            if (this._hover)
+            if (this.Hover)
                 g.FillRectangle(Brushes.IndianRed, this.ClientRectangle);
 
-            var color = this.IsContents && !this._hover ? Color.FromArgb(98, 107, 122) : Color.White;
+            var color = this.IsContents && !this.Hover ? Color.FromArgb(98, 107, 122) : Color.White;
             int m = Math.Max(3, this.Width / 4), w = this.Width - m - 1, h = this.Height - m - 1;
             g.SmoothingMode = SmoothingMode.AntiAlias;
             using (var pen = new Pen(color, 2f))

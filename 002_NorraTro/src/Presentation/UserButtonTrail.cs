@@ -7,15 +7,8 @@ namespace NorraTro.Presentation
     /// <summary>
     /// A flat button for the dark foot bar: an optional image at the left, the text centred.
     /// </summary>
-    public class UserButtonTrail : Control
+    public class UserButtonTrail : UserHoverControl
     {
-        bool _hover;
-
-        public UserButtonTrail()
-        {
-            this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
-        }
-
         public Image Image { get; set; }
 
         /// <summary>
@@ -23,30 +16,10 @@ namespace NorraTro.Presentation
         /// </summary>
         public Padding ImagePadding { get; set; }
 
-        protected override void OnMouseEnter(EventArgs e)
-        {
-            this._hover = true;
-            this.Invalidate();
-            base.OnMouseEnter(e);
-        }
-
-        protected override void OnMouseLeave(EventArgs e)
-        {
-            this._hover = false;
-            this.Invalidate();
-            base.OnMouseLeave(e);
-        }
-
-        protected override void OnEnabledChanged(EventArgs e)
-        {
-            this.Invalidate();
-            base.OnEnabledChanged(e);
-        }
-
         protected override void OnPaint(PaintEventArgs e)
         {
             var g = e.Graphics;
-            var back = !this.Enabled ? Color.FromArgb(75, 85, 95) : this._hover ? Color.FromArgb(80, 120, 165) : Color.FromArgb(59, 89, 125);
+            var back = !this.Enabled ? Color.FromArgb(75, 85, 95) : this.Hover ? Color.FromArgb(80, 120, 165) : Color.FromArgb(59, 89, 125);
             using (var brush = new SolidBrush(back))
                 g.FillRectangle(brush, this.ClientRectangle);
 
