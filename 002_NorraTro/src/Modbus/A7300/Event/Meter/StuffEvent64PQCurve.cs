@@ -33,48 +33,46 @@ namespace NorraTro.Modbus.A7300.Event.Meter
         /// Names the event in popup titles.
         /// </summary>
         public string GetAlias() => $"#{this.EventNumber} {this.PowerQuality.ToDisplayString()} {this.Signal}";
+    }
 
-        /// <summary>
-        /// Supplementary lines of the start and end events, which carry the recording setup.
-        /// </summary>
-        protected static IEnumerable<string> GetRecording(ushort vPrimary, ushort vSecondary, int cycleIndex)
+    /// <summary>
+    /// A start or end of a PQ event: both carry the setup of the waveform record.
+    /// </summary>
+    public abstract class StuffEvent64PQCurveRecorded : StuffEvent64PQCurve
+    {
+        /// <summary>VT primary voltage, 0.1 V units.</summary>
+        public ushort VPrimary { get; set; }
+        /// <summary>VT secondary voltage, 0.1 V units.</summary>
+        public ushort VSecondary { get; set; }
+        /// <summary>Cycle of the record at which the event triggered.</summary>
+        public int CycleIndex { get; set; }
+
+        public override IEnumerable<string> GetSupple()
         {
-            yield return $"VT {vPrimary * 0.1:0.0} V / {vSecondary * 0.1:0.0} V";
-            yield return $"Trigger cycle {cycleIndex}";
+            return base.GetSupple().Concat(new[]
+            {
+                $"VT {this.VPrimary * 0.1:0.0} V / {this.VSecondary * 0.1:0.0} V",
+                $"Trigger cycle {this.CycleIndex}",
+            });
         }
     }
 
     /// <summary>
     /// Start of a PQ event; the meter recorded its waveform.
     /// </summary>
-    public class StuffEvent64PQCurveStart : StuffEvent64PQCurve
+    public class StuffEvent64PQCurveStart : StuffEvent64PQCurveRecorded
     {
-        /// <summary>VT primary voltage, 0.1 V units.</summary>
-        public ushort VPrimary { get; set; }
-        /// <summary>VT secondary voltage, 0.1 V units.</summary>
-        public ushort VSecondary { get; set; }
-        /// <summary>Cycle of the record at which the event triggered.</summary>
-        public int CycleIndex { get; set; }
-
         public override IEnumerable<string> GetDesc()
         {
             yield return $"{this.PowerQuality.ToDisplayString()} started on {this.Signal}";
         }
-
-        public override IEnumerable<string> GetSupple() => base.GetSupple().Concat(GetRecording(this.VPrimary, this.VSecondary, this.CycleIndex));
     }
 
     /// <summary>
     /// End of a PQ event: its magnitude and duration make a point of the PQ curve.
     /// </summary>
-    public class StuffEvent64PQCurveEnd : StuffEvent64PQCurve
+    public class StuffEvent64PQCurveEnd : StuffEvent64PQCurveRecorded
     {
-        /// <summary>VT primary voltage, 0.1 V units.</summary>
-        public ushort VPrimary { get; set; }
-        /// <summary>VT secondary voltage, 0.1 V units.</summary>
-        public ushort VSecondary { get; set; }
-        /// <summary>Cycle of the record at which the event triggered.</summary>
-        public int CycleIndex { get; set; }
         /// <summary>Extreme residual voltage during the event, % of nominal.</summary>
         public float Magnitude { get; set; }
         public float DurationMs { get; set; }
@@ -84,8 +82,6 @@ namespace NorraTro.Modbus.A7300.Event.Meter
             yield return $"{this.PowerQuality.ToDisplayString()} ended on {this.Signal}";
             yield return $"Magnitude {this.Magnitude:0.0} %, duration {this.DurationMs:0.#} ms";
         }
-
-        public override IEnumerable<string> GetSupple() => base.GetSupple().Concat(GetRecording(this.VPrimary, this.VSecondary, this.CycleIndex));
     }
 
     /// <summary>

@@ -35,17 +35,10 @@ namespace NorraTro.Modbus.A7300.Event.Meter
                     ev = new StuffEvent64PQCurve();
                     break;
                 case KIND_START:
-                    ev = new StuffEvent64PQCurveStart { VPrimary = GetUShort(r, 7), VSecondary = GetUShort(r, 8), CycleIndex = r.GetInt32(9) };
+                    ev = new StuffEvent64PQCurveStart();
                     break;
                 case KIND_END:
-                    ev = new StuffEvent64PQCurveEnd
-                    {
-                        VPrimary = GetUShort(r, 7),
-                        VSecondary = GetUShort(r, 8),
-                        CycleIndex = r.GetInt32(9),
-                        Magnitude = (float)r.GetDouble(10),
-                        DurationMs = (float)r.GetDouble(11),
-                    };
+                    ev = new StuffEvent64PQCurveEnd { Magnitude = (float)r.GetDouble(10), DurationMs = (float)r.GetDouble(11) };
                     break;
                 case KIND_DIP3PHASE:
                     ev = new StuffEvent64Dip3Phase { PhaseUtcA = GetUtc(r, 12), PhaseUtcB = GetUtc(r, 13), PhaseUtcC = GetUtc(r, 14) };
@@ -60,6 +53,14 @@ namespace NorraTro.Modbus.A7300.Event.Meter
             ev.Signal = GetEnum<EventSignal>(r, 4);
             ev.Function = GetEnum<EventFunction>(r, 5);
             ev.FetchedIndex = r.GetInt64(6);
+
+            var recorded = ev as StuffEvent64PQCurveRecorded;
+            if (recorded != null)
+            {
+                recorded.VPrimary = GetUShort(r, 7);
+                recorded.VSecondary = GetUShort(r, 8);
+                recorded.CycleIndex = r.GetInt32(9);
+            }
             return ev;
         }
 
