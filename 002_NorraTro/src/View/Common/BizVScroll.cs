@@ -87,7 +87,6 @@ namespace NorraTro.View.Common
                 bar.Value = Math.Max(bar.Minimum, Math.Min(bar.Maximum - bar.LargeChange + 1, offset));
                 scroll.Invoke(dv, new object[] { bar, new ScrollEventArgs(ScrollEventType.ThumbPosition, bar.Value) });
             }
-            this.UpdateFrom(mm, dv);
         }
 
         static Color FromHue(double hue)
