@@ -809,6 +809,7 @@ namespace NorraTro.View.A7300.Event
         void CbSupplementary_CheckedChanged(object sender, EventArgs e)
         {
             this.colSupple.Visible = this.cbSupplementary.Checked;
+            this.dvEvent.PerformLayout();
         }
 
         void UbReset_Click(object sender, EventArgs e)
