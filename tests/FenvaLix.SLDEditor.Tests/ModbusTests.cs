@@ -39,7 +39,11 @@ namespace FenvaLix.SLDEditor.Tests
         public void ConnectsOnlyToAnA7300ThatAnswers()
         {
             using (Start("127.0.0.1"))
+            {
                 Assert.True(IsConnected("127.0.0.1"));
+                // SLDEditor.xml may give "ip:port"; the port there is not used.
+                Assert.True(IsConnected("127.0.0.1:5020"));
+            }
             using (Start("127.0.0.2", 7400))
                 Assert.False(IsConnected("127.0.0.2"));
             Assert.False(IsConnected("127.0.0.3"));

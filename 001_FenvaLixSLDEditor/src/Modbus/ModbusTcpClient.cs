@@ -46,9 +46,12 @@ namespace FenvaLix.SLDEditor.Modbus
             }
         }
 
+        /// <summary>
+        /// A host given as "ip:port" is dialled on <paramref name="port"/>; its own port is dropped.
+        /// </summary>
         public static ModbusTcpClient Create(string host, int port)
         {
-            return new ModbusTcpClient(host, port);
+            return new ModbusTcpClient(host.Split(':')[0], port);
         }
 
         public void Open(int msecConnectTimeout)
