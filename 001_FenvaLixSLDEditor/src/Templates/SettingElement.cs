@@ -64,7 +64,6 @@ namespace FenvaLix.SLDEditor.Templates
             switch (ctrl)
             {
                 case StuffSymbol symbol:
-                    items.Add(new SettingText("Name", nameof(symbol.OrignName), new StringToStringMultiConverter()));
                     // Only breakers and switches show a status point of the meter.
                     if (symbol.Type == SymbolGroup.CB || symbol.Type == SymbolGroup.SW)
                         items.Add(new SettingChoice("Status", nameof(symbol.AddressKey), KeyValueCollector.GetEnumKeyVale<SymbolKey>(EnumGroups.ToDisplayString), "Value", "Key", new ObjectToObjectMultiConverter()));
