@@ -40,6 +40,14 @@ namespace FenvaLix.SLDEditor
             base.OnClosed(e);
         }
 
+        /// <summary>
+        /// Hides the settings panel; the next selection shows it again (ShowSettingView).
+        /// </summary>
+        private void btnSettingClose_Click(object sender, RoutedEventArgs e)
+        {
+            ((MainViewModel)DataContext).ModelItem.SettingViewVisible = Visibility.Collapsed;
+        }
+
         private void ResetClosingState()
         {
             Hide();
