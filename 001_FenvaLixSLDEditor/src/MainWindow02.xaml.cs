@@ -37,7 +37,7 @@ namespace FenvaLix.SLDEditor
             if (DataContext is MainViewModel viewModel) viewModel.Dispose();
             // Deferred so the reset runs after WPF finishes its own closing bookkeeping.
             Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => ResetClosingState()));
-            base.OnClosed(e);
+            base.OnClosing(e);
         }
 
         /// <summary>

@@ -5,6 +5,8 @@ using MeterStandIn;
 using System;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using Xunit;
 
 namespace FenvaLix.SLDEditor.Tests
@@ -50,6 +52,22 @@ namespace FenvaLix.SLDEditor.Tests
         }
 
         [Fact]
+        public void ConnectionStateRecoversAfterThreeFailedRounds()
+        {
+            // A meter that takes each connection and drops it: every read fails after a reconnect.
+            var dropping = new TcpListener(IPAddress.Parse("127.0.0.6"), 502);
+            dropping.Start();
+            new Thread(() => { try { while (true) dropping.AcceptTcpClient().Close(); } catch { } }) { IsBackground = true }.Start();
+            using (var biz = Connect("127.0.0.6"))
+            {
+                Assert.False(biz.GetConnectionState());
+                dropping.Stop();
+                using (Start("127.0.0.6"))
+                    Assert.True(biz.GetConnectionState());
+            }
+        }
+
+        [Fact]
         public void SavedFileReadsBack()
         {
             // 34 blocks of up to 1500 registers, moved in 3 exchanges.
@@ -57,7 +75,7 @@ namespace FenvaLix.SLDEditor.Tests
             using (Start("127.0.0.4"))
             using (var biz = Connect("127.0.0.4"))
             {
-                // Padded with NULs as ModbusService.Parser hands it over.
+                // Trailing NULs are not part of the file.
                 Assert.True(biz.Device.SetSingleLineData(new StuffSingleLineFileAccess(), file.Concat(new byte[99]).ToArray()));
                 Assert.Equal(file, biz.Device.ReadFile(new StuffSingleLineFileAccess()));
             }

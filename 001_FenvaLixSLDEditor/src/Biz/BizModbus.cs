@@ -61,10 +61,13 @@ namespace FenvaLix.SLDEditor.Biz
 
         public bool GetConnectionState()
         {
-            // After three failed reconnect rounds the state stays false until a successful read
-            // resets the count.
+            // After three failed reconnect rounds the state is false and the count starts again,
+            // so the next check reconnects once more.
             if (_reTry > 2)
+            {
+                _reTry = 0;
                 return false;
+            }
             try
             {
                 var ret = _client?.ReadHoldingRegisters(1, 1);

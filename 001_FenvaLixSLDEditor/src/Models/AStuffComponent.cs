@@ -270,10 +270,11 @@ namespace FenvaLix.SLDEditor.Models
         }
 
         /// <summary>
-        /// Always creates a StuffLine, even when this is a StuffSymbol. Properties not listed here,
-        /// such as ZIndex, keep their defaults.
+        /// Each kind overrides this with a copy of its own kind and state (IComponentConfig.Clone).
+        /// This body makes a StuffLine; properties not listed here, such as ZIndex, keep their
+        /// defaults.
         /// </summary>
-        public object Clone()
+        public virtual object Clone()
         {
             StuffLine nobjct = new StuffLine();
 

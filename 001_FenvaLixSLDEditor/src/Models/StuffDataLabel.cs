@@ -37,7 +37,7 @@ namespace FenvaLix.SLDEditor.Models
             }
         }
 
-        public new object Clone() => this.CopyStuff(new StuffDataLabel { LabelKey = LabelKey });
+        public override object Clone() => this.CopyStuff(new StuffDataLabel { LabelKey = LabelKey });
 
         public bool ReNewStuff(AStuffComponent source, bool isGuidanceVisible) =>
             this.RenewStuff(source, isGuidanceVisible, () => LabelKey = ((StuffDataLabel)source).LabelKey);

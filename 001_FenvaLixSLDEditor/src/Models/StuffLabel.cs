@@ -39,7 +39,7 @@ namespace FenvaLix.SLDEditor.Models
             set => Foreground = new SolidColorBrush((Color)ColorConverter.ConvertFromString(value));
         }
 
-        public new object Clone() => this.CopyStuff(new StuffLabel { Text = Text, Foreground = Foreground });
+        public override object Clone() => this.CopyStuff(new StuffLabel { Text = Text, Foreground = Foreground });
 
         public bool ReNewStuff(AStuffComponent source, bool isGuidanceVisible) =>
             this.RenewStuff(source, isGuidanceVisible, () =>

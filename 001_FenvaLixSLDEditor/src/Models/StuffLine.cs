@@ -25,7 +25,7 @@ namespace FenvaLix.SLDEditor.Models
             set { SetProperty(ref _lineState, value); }
         }
 
-        public new object Clone() => this.CopyStuff(new StuffLine { LineState = LineState });
+        public override object Clone() => this.CopyStuff(new StuffLine { LineState = LineState });
 
         public bool ReNewStuff(AStuffComponent source, bool isGuidanceVisible) =>
             this.RenewStuff(source, isGuidanceVisible, () => LineState = ((StuffLine)source).LineState);

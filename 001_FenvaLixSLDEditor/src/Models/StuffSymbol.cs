@@ -44,7 +44,7 @@ namespace FenvaLix.SLDEditor.Models
             set => Angle = value;
         }
 
-        public new object Clone() => this.CopyStuff(new StuffSymbol { Type = Type, AddressKey = AddressKey });
+        public override object Clone() => this.CopyStuff(new StuffSymbol { Type = Type, AddressKey = AddressKey });
 
         public bool ReNewStuff(AStuffComponent source, bool isGuidanceVisible) =>
             this.RenewStuff(source, isGuidanceVisible, () => AddressKey = ((StuffSymbol)source).AddressKey);

@@ -96,9 +96,7 @@ namespace FenvaLix.SLDEditor.Services
                 using (MemoryStream temporary = new MemoryStream())
                 {
                     x.Serialize(temporary, data);
-                    // GetBuffer returns the whole internal buffer, which can be longer than the
-                    // written data; the extra trailing bytes are zero.
-                    buffer = temporary.GetBuffer();
+                    buffer = temporary.ToArray();
                 }
             }
             catch { }

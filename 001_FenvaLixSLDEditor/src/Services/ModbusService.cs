@@ -127,8 +127,7 @@ namespace FenvaLix.SLDEditor.Services
                     }
 
                     Modbus.A7300.A7300Device device = _bizA7300.Device;
-                    // Parser can return null or a buffer padded with zeros, and this is sent to
-                    // the device as it is.
+                    // Parser can return null, and this is sent to the device as it is.
                     var bytes = Parser(SldXml);
                     bool isSetted = device.SetSingleLineData(_fileAccess, bytes);
 
@@ -155,7 +154,7 @@ namespace FenvaLix.SLDEditor.Services
                 using (MemoryStream temporary = new MemoryStream())
                 {
                     x.Serialize(temporary, data);
-                    buffer = temporary.GetBuffer();
+                    buffer = temporary.ToArray();
                 }
             }
             catch { }
@@ -248,6 +247,7 @@ namespace FenvaLix.SLDEditor.Services
             IpAddress = string.Empty;
             IsConnected = false;
             SldXml = null;
+            _watcher.Dispose();
             _bizA7300.Dispose();
         }
 

@@ -154,6 +154,7 @@ namespace FenvaLix.SLDEditor.Templates
                         LocX_Y = true;
                         break;
                 }
+                // A corner handle adds the horizontal shift to the position the vertical edge gave.
                 switch (HorizontalAlignment)
                 {
                     case System.Windows.HorizontalAlignment.Left:
@@ -161,21 +162,22 @@ namespace FenvaLix.SLDEditor.Templates
                         // element, never below MinWidth.
                         deltaHorizontal = Math.Min(e.HorizontalChange, _designerItem.ActualWidth - _designerItem.MinWidth);
                         deltaHorizontal = Math.Ceiling(deltaHorizontal);
-                        newTop = Canvas.GetTop(_designerItem) + deltaHorizontal * Math.Sin(_angle) - _transformOrigin.X * deltaHorizontal * Math.Sin(_angle);
-                        newLeft = Canvas.GetLeft(_designerItem) + deltaHorizontal * Math.Cos(_angle) + _transformOrigin.X * deltaHorizontal * (1 - Math.Cos(_angle));
+                        newTop = newTop + deltaHorizontal * Math.Sin(_angle) - _transformOrigin.X * deltaHorizontal * Math.Sin(_angle);
+                        newLeft = newLeft + deltaHorizontal * Math.Cos(_angle) + _transformOrigin.X * deltaHorizontal * (1 - Math.Cos(_angle));
                         newWidth = SLDCCtrl.Ctrl.Width - deltaHorizontal;
+                        LocX_Y = true;
                         break;
                     case System.Windows.HorizontalAlignment.Right:
                         deltaHorizontal = Math.Min(-e.HorizontalChange, _designerItem.ActualWidth - _designerItem.MinWidth);
                         deltaHorizontal = Math.Ceiling(deltaHorizontal);
-                        newTop = Canvas.GetTop(_designerItem) - _transformOrigin.X * deltaHorizontal * Math.Sin(_angle);
-                        newLeft = Canvas.GetLeft(_designerItem) + deltaHorizontal * _transformOrigin.X * (1 - Math.Cos(_angle));
+                        newTop = newTop - _transformOrigin.X * deltaHorizontal * Math.Sin(_angle);
+                        newLeft = newLeft + deltaHorizontal * _transformOrigin.X * (1 - Math.Cos(_angle));
                         newWidth = SLDCCtrl.Ctrl.Width - deltaHorizontal;
+                        LocX_Y = true;
                         break;
                 }
 
-                // The bounds check runs only when a vertical edge moved. Width-only changes skip
-                // IsOutofLocation.
+                // The bounds check runs when any edge moved.
                 if (LocX_Y && SLDCCtrl.IsOutofLocation(new Point(newLeft, newTop), new Size(newWidth, newHeight)))
                 {
                     // Leaving Handled false and skipping Resize drops this step. The next delta

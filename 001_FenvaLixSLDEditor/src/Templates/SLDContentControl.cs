@@ -300,9 +300,10 @@ namespace FenvaLix.SLDEditor.Templates
                     {
                         // DefaultIfEmpty yields a single null when there are no other controls,
                         // which maps to 1, so a lone control gets z-index 2; otherwise, with
-                        // others stored at 9, it gets 10.
+                        // others at 9 (stored, or never focused and still at their panel z-index),
+                        // it gets 10.
                         int maxValue = tmpCanvas.ItemsSource.OfType<SLDContentControl>()?.Where(f => f != tmpSld)?.DefaultIfEmpty()
-                            .Max(f => f == null ? 1 : f.ZIndex) ?? 1;
+                            .Max(f => f == null ? 1 : f.ZIndex == -1 ? Panel.GetZIndex(f) : f.ZIndex) ?? 1;
                         Panel.SetZIndex(tmpSld, maxValue + 1);
                     }
                 }

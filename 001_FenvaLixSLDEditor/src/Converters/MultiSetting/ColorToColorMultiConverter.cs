@@ -18,7 +18,7 @@ namespace FenvaLix.SLDEditor.Converters.MultiSetting
             if (values.Count() == 1)
                 return GetColorKeyValuePair(values[0]);
             else
-                return values.Distinct().Count() == 1 ? GetColorKeyValuePair(values[0]) : null;
+                return values.Select(v => (v as SolidColorBrush)?.Color).Distinct().Count() == 1 ? GetColorKeyValuePair(values[0]) : null;
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)

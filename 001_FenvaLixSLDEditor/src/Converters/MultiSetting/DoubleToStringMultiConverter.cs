@@ -23,11 +23,11 @@ namespace FenvaLix.SLDEditor.Converters.MultiSetting
                 return new object[] { };
 
             var result = new object[n];
-            // Text that does not parse writes 0.0 to every item rather than leaving them
+            // Text that does not parse (empty, or a number still being typed) leaves every item
             // unchanged.
             var number = double.TryParse($"{value}", out double bnumber)
                 ? bnumber
-                : 0.0;
+                : Binding.DoNothing;
 
             foreach (var i in Enumerable.Range(0, n))
             {

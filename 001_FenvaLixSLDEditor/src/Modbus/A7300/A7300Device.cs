@@ -65,7 +65,7 @@ namespace FenvaLix.SLDEditor.Modbus.A7300
 
         /// <summary>
         /// Writes the file and then its size; true only when the meter acknowledges every block.
-        /// Trailing NULs (the padding of a serializer's buffer) are not part of the file.
+        /// Trailing NULs are not part of the file.
         /// </summary>
         public bool SetSingleLineData(StuffSingleLineFileAccess access, byte[] xml)
         {
