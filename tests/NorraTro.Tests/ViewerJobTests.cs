@@ -97,6 +97,15 @@ namespace NorraTro.Tests
                 Click(view, "UbClose_Click");
                 Assert.Null(view.Parent);
                 Assert.True(view.IsDisposed);
+
+                // A file that is not a database loads no rows and leaves Refresh usable.
+                var text = Path.Combine(Path.GetDirectoryName(db), "notes.txt");
+                File.WriteAllText(text, "not a database");
+                view = new EventSystemViewV2 { Alias = DaldadexType.A7300 };
+                grid = Open(form, view, text, 0);
+                status = Field<UserShape>(view, "usBottom");
+                Pump(() => status.Text.StartsWith("Refresh | #1"));
+                Assert.True(Field<UserButtonTrail>(view, "ubReset").Enabled);
             }
         }
 

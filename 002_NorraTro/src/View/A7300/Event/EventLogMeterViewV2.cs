@@ -269,9 +269,9 @@ namespace NorraTro.View.A7300.Event
 
             this.dvEvent.Rows.Clear();
 
-            // PLINQ does not keep source order, so each row carries its index and is sorted back
-            // by it. This keeps rows in the order the query returned them.
-            var rows = data.AsParallel().WithDegreeOfParallelism(16).Where(f => f != null).Select((item, index) =>
+            // The query is ordered, so each row's index is its place in data and sorting by it
+            // keeps rows in the order the query returned them.
+            var rows = data.AsParallel().AsOrdered().WithDegreeOfParallelism(16).Where(f => f != null).Select((item, index) =>
             {
                 var row = new DataGridViewRow();
                 row.CreateCells(this.dvEvent);
@@ -647,14 +647,16 @@ namespace NorraTro.View.A7300.Event
                     CycleIndex = cycle_index,
                 }
             };
-            var dv = new FormPopupBox
+            using (var dv = new FormPopupBox
             {
                 Ctrl = pp,
                 StartPosition = FormStartPosition.CenterParent
-            };
-            // Cancelling the info dialog aborts the export before any file dialog is shown.
-            if (dv.ShowDialog() != DialogResult.OK)
-                return;
+            })
+            {
+                // Cancelling the info dialog aborts the export before any file dialog is shown.
+                if (dv.ShowDialog() != DialogResult.OK)
+                    return;
+            }
 
             // Later steps use this copy of the values edited in the dialog.
             var res = new ComtradeInfo(pp.Result);

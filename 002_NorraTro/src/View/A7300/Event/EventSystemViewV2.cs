@@ -162,20 +162,24 @@ namespace NorraTro.View.A7300.Event {
                     return;
 
                 string connectionString = "Data Source=" + _fullPath + ";Version=3;";
-                using( var connection = new SQLiteConnection( connectionString ) ) {
-                    connection.Open();
-                    using( var command = new SQLiteCommand( StuffSystemLogEx.GetQuery(), connection ) ) {
-                        using( var reader = command.ExecuteReader() ) {
-                            while( reader.Read() ) {
-                                // A row that throws while being read is left out, and the
-                                // remaining rows still load.
-                                try {
-                                    data.Add( reader.MakeStuff( this._fullPath ) );
-                                } catch {
+                // A file that is locked or not a database keeps the rows read so far.
+                try {
+                    using( var connection = new SQLiteConnection( connectionString ) ) {
+                        connection.Open();
+                        using( var command = new SQLiteCommand( StuffSystemLogEx.GetQuery(), connection ) ) {
+                            using( var reader = command.ExecuteReader() ) {
+                                while( reader.Read() ) {
+                                    // A row that throws while being read is left out, and the
+                                    // remaining rows still load.
+                                    try {
+                                        data.Add( reader.MakeStuff( this._fullPath ) );
+                                    } catch {
+                                    }
                                 }
                             }
                         }
                     }
+                } catch {
                 }
 
                 ts = sw.Elapsed;
@@ -208,10 +212,11 @@ namespace NorraTro.View.A7300.Event {
 
             dvEvent.Rows.Clear();
 
-            // Rows are built in parallel, so they come back in any order. Sorting by the captured
-            // index puts them back in the order they were read. Null records are dropped before
-            // indexing, so the index counts only the records kept.
-            DataGridViewRow[] rows = data.AsParallel().WithDegreeOfParallelism( 16 ).Where( f => f != null ).Select( ( item, index ) => {
+            // Rows are built in parallel, so they come back in any order. The query is ordered, so
+            // the captured index is each record's place in data, and sorting by it puts them back
+            // in the order they were read. Null records are dropped before indexing, so the index
+            // counts only the records kept.
+            DataGridViewRow[] rows = data.AsParallel().AsOrdered().WithDegreeOfParallelism( 16 ).Where( f => f != null ).Select( ( item, index ) => {
                 DataGridViewRow row = new DataGridViewRow();
                 row.CreateCells( this.dvEvent );
 
