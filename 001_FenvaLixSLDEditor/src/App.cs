@@ -80,8 +80,7 @@ namespace FenvaLix.SLDEditor
 
         private Window CreateShell()
         {
-            var shell = new MainWindow02();
-            return shell;
+            return new MainWindow02();
         }
 
         protected virtual void InitializeShell(Window shell) => this.MainWindow = shell;
@@ -113,8 +112,7 @@ namespace FenvaLix.SLDEditor
                 var assemblyData = new byte[stream.Length];
                 // A single Read call is assumed to fill the whole buffer.
                 stream.Read(assemblyData, 0, assemblyData.Length);
-                Assembly result = Assembly.Load(assemblyData);
-                return result;
+                return Assembly.Load(assemblyData);
             }
         }
     }

@@ -55,8 +55,7 @@ namespace FenvaLix.SLDEditor.Biz
 
         private bool IsValidAddress(string v)
         {
-            var isValid = RegexIPEndPoint.IsMatch(v);
-            return isValid;
+            return RegexIPEndPoint.IsMatch(v);
         }
 
         public bool GetConnectionState()
@@ -87,8 +86,7 @@ namespace FenvaLix.SLDEditor.Biz
                 if (IsValid)
                 {
                     _reTry++;
-                    var res = GetConnectionState();
-                    return res;
+                    return GetConnectionState();
                 }
                 
                 return false;

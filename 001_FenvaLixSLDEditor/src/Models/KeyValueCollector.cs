@@ -24,9 +24,8 @@ namespace FenvaLix.SLDEditor.Models
                 // found.
                 PropertyInfo propertyInfo = properties.FirstOrDefault(p => Color.AreClose((Color)p.GetValue(null), item.Color));
                 string key = propertyInfo != default(PropertyInfo) ? propertyInfo.Name : propertyInfo.ToString();
-                KeyValuePair<string, Color> kv = new KeyValuePair<string, Color>(key, item.Color);
 
-                ret.Add(kv);
+                ret.Add(new KeyValuePair<string, Color>(key, item.Color));
             }
 
             return ret;

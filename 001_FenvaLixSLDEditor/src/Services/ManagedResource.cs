@@ -51,7 +51,6 @@ namespace FenvaLix.SLDEditor.Services
 
         public bool ReadFile()
         {
-            bool ret = false;
             // The backing field is written directly, so no property change is raised for SldXml.
             _sldXml = Formatter(FileArray);
             // A parse failure leaves an empty StuffXml, so an empty or unreadable buffer returns
@@ -61,7 +60,7 @@ namespace FenvaLix.SLDEditor.Services
                 XmlChanged?.Invoke(this, null);
                 return true;
             }
-            return ret;
+            return false;
         }
 
         /// <summary>
