@@ -228,7 +228,7 @@ namespace FenvaLix.SLDEditor.Services
 
                 // The device is reset before the properties are set, so IsConnected reflects the
                 // new address.
-                _bizA7300.ResetIpAddress(ip, DaldadexType.A7300);
+                _bizA7300.ResetIpAddress(ip, Alias);
                 IpAddress = ip;
                 IsConnected = (_bizA7300.IsValid && _bizA7300.GetConnectionState());
 
