@@ -24,9 +24,9 @@ namespace FenvaLix.SLDEditor.Converters
             PropertyInfo colorProperty = typeof(Colors).GetProperties().FirstOrDefault(p => Color.AreClose((Color)p.GetValue(null), brush.Color));
 
             // Unnamed colours fall back to the brush's hex text, for example "#FF231815".
-            string @colorString = colorProperty != null ? colorProperty.Name : brush.ToString();
+            string colorString = colorProperty != null ? colorProperty.Name : brush.ToString();
 
-            return new KeyValuePair<string,Color>(@colorString, brush.Color);
+            return new KeyValuePair<string,Color>(colorString, brush.Color);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

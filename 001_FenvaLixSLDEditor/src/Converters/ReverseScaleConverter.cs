@@ -26,7 +26,7 @@ namespace FenvaLix.SLDEditor.Converters
             DrawingImage copyImage = baseImage.Clone();
             // The near-black ink colour the icons are drawn in, matched exactly along with pure
             // black and pure white.
-            var @clrCode = Color.FromArgb(255, 35, 24, 21);
+            var clrCode = Color.FromArgb(255, 35, 24, 21);
 
             foreach (object drawing in GetChildren(copyImage.Drawing))
             {
