@@ -31,10 +31,10 @@ namespace FenvaLix.SLDEditor.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (!(value is KeyValuePair<string, Color> brush))
+            if (!(value is KeyValuePair<string, Color> pair))
                 return null;
 
-            return new SolidColorBrush(brush.Value);
+            return new SolidColorBrush(pair.Value);
         }
     }
 }

@@ -60,9 +60,9 @@ namespace FenvaLix.SLDEditor.Modbus
 
         public bool SetResponseData(byte[] buffer, int offset, int length)
         {
-            var option = (ushort)(buffer[offset] << 8 | buffer[offset + 1]);
+            var status = (ushort)(buffer[offset] << 8 | buffer[offset + 1]);
             // A nonzero status word marks this block as failed, and the buffer is left untouched.
-            if (option != 0) return false;
+            if (status != 0) return false;
 
             // A response shorter than 2 * Length bytes leaves the missing registers zero, because
             // ElementAtOrDefault yields 0.

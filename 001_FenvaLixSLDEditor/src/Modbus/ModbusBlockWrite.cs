@@ -86,9 +86,9 @@ namespace FenvaLix.SLDEditor.Modbus
 
         public bool SetResponseData(byte[] buffer, int offset, int length)
         {
-            var option = (ushort)(buffer[offset] << 8 | buffer[offset + 1]);
+            var status = (ushort)(buffer[offset] << 8 | buffer[offset + 1]);
             // A write response carries only the status word, where 0 means success.
-            return option == 0;
+            return status == 0;
         }
 
         /// <summary>

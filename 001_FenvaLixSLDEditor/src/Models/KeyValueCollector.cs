@@ -15,11 +15,11 @@ namespace FenvaLix.SLDEditor.Models
             PropertyInfo[] properties = typeof(Colors).GetProperties();
             // Only these five brushes are offered, and their names come from the matching Colors
             // property.
-            var fonts = new SolidColorBrush[] { Brushes.Black, Brushes.Gray, Brushes.Red, Brushes.Green, Brushes.Blue };
+            var brushes = new SolidColorBrush[] { Brushes.Black, Brushes.Gray, Brushes.Red, Brushes.Green, Brushes.Blue };
 
-            for (int i = 0; i < fonts.Length; i++)
+            for (int i = 0; i < brushes.Length; i++)
             {
-                var item = fonts[i];
+                var item = brushes[i];
                 // Matches with AreClose, not exact equality, and returns the first Colors property
                 // found.
                 PropertyInfo propertyInfo = properties.FirstOrDefault(p => Color.AreClose((Color)p.GetValue(null), item.Color));

@@ -106,10 +106,10 @@ namespace FenvaLix.SLDEditor.Services
         public bool WriteFile()
         {
             if (SldXml == null) return false;
-            var sldXml = Parser(SldXml);
-            if (sldXml != null && sldXml.Length != 0)
+            var bytes = Parser(SldXml);
+            if (bytes != null && bytes.Length != 0)
             {
-                SaveRequest?.Invoke(this, sldXml);
+                SaveRequest?.Invoke(this, bytes);
                 return true;
             }
 
