@@ -53,9 +53,9 @@ namespace FenvaLix.SLDEditor.Biz
             }
         }
 
-        private bool IsValidAddress(string v)
+        private bool IsValidAddress(string address)
         {
-            return RegexIPEndPoint.IsMatch(v);
+            return RegexIPEndPoint.IsMatch(address);
         }
 
         public bool GetConnectionState()

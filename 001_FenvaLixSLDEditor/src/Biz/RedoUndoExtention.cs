@@ -47,9 +47,9 @@ namespace FenvaLix.SLDEditor.Biz
                 if (ret == null || ret.Count == 0)
                 {
                     // A clone is added so the history snapshot stays unchanged.
-                    var t = (AStuffComponent)((IComponentConfig)item).Clone();
-                    t.AdjustLocation();
-                    CreateComponent(t);
+                    var copy = (AStuffComponent)((IComponentConfig)item).Clone();
+                    copy.AdjustLocation();
+                    CreateComponent(copy);
                 }
             }
 
@@ -60,9 +60,9 @@ namespace FenvaLix.SLDEditor.Biz
         {
             foreach (var item in newItems.OfType<AStuffComponent>())
             {
-                var t = (AStuffComponent)((IComponentConfig)item).Clone();
-                t.AdjustLocation();
-                CreateComponent(t);
+                var copy = (AStuffComponent)((IComponentConfig)item).Clone();
+                copy.AdjustLocation();
+                CreateComponent(copy);
             }
 
             CheckSeletedItem?.Invoke();

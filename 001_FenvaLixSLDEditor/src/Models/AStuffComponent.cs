@@ -276,23 +276,23 @@ namespace FenvaLix.SLDEditor.Models
         /// </summary>
         public virtual object Clone()
         {
-            StuffLine nobjct = new StuffLine();
+            StuffLine clone = new StuffLine();
 
-            nobjct.Content = this.Content;
-            nobjct.OrignName = this.OrignName;
-            nobjct.Seq = this.Seq;
-            nobjct.Category = this.Category;
+            clone.Content = this.Content;
+            clone.OrignName = this.OrignName;
+            clone.Seq = this.Seq;
+            clone.Category = this.Category;
             // With no canvas set yet, Width is only raised to MinWidth; MinWidth is copied after
             // Width, so the clone's MinWidth is not used for this clamp.
-            nobjct.Width = this.Width;
-            nobjct.Height = this.Height;
-            nobjct.MinWidth = this.MinWidth;
-            nobjct.LocX = this.LocX;
-            nobjct.LocY = this.LocY;
-            nobjct.Angle = this.Angle;
-            nobjct.ParentsCanvas = this.ParentsCanvas;
-            nobjct.VisibleObject = this.VisibleObject;
-            return nobjct;
+            clone.Width = this.Width;
+            clone.Height = this.Height;
+            clone.MinWidth = this.MinWidth;
+            clone.LocX = this.LocX;
+            clone.LocY = this.LocY;
+            clone.Angle = this.Angle;
+            clone.ParentsCanvas = this.ParentsCanvas;
+            clone.VisibleObject = this.VisibleObject;
+            return clone;
         }
 
         /// <summary>

@@ -73,10 +73,10 @@ namespace FenvaLix.SLDEditor.Services
 
             try
             {
-                XmlSerializer x = new XmlSerializer(typeof(StuffXml));
+                XmlSerializer serializer = new XmlSerializer(typeof(StuffXml));
                 using (MemoryStream memoryStream = new MemoryStream(buffer))
                 {
-                    data = (StuffXml)x.Deserialize(memoryStream);
+                    data = (StuffXml)serializer.Deserialize(memoryStream);
                 }
             }
             catch { }
@@ -90,11 +90,11 @@ namespace FenvaLix.SLDEditor.Services
 
             try
             {
-                XmlSerializer x = new XmlSerializer(typeof(StuffXml));
+                XmlSerializer serializer = new XmlSerializer(typeof(StuffXml));
 
                 using (MemoryStream temporary = new MemoryStream())
                 {
-                    x.Serialize(temporary, data);
+                    serializer.Serialize(temporary, data);
                     buffer = temporary.ToArray();
                 }
             }

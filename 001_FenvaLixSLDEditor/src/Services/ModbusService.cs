@@ -149,11 +149,11 @@ namespace FenvaLix.SLDEditor.Services
 
             try
             {
-                XmlSerializer x = new XmlSerializer(typeof(StuffXml));
+                XmlSerializer serializer = new XmlSerializer(typeof(StuffXml));
 
                 using (MemoryStream temporary = new MemoryStream())
                 {
-                    x.Serialize(temporary, data);
+                    serializer.Serialize(temporary, data);
                     buffer = temporary.ToArray();
                 }
             }

@@ -31,11 +31,11 @@ namespace FenvaLix.SLDEditor.Converters.MultiSetting
             if (!(value is KeyValuePair<string, Color>))
                 return new object[] { };
 
-            var cr = (KeyValuePair<string, Color>)value;
+            var pair = (KeyValuePair<string, Color>)value;
             var result = new object[n];
             foreach (var number in Enumerable.Range(0, n))
             {
-                result[number] = new SolidColorBrush(cr.Value);
+                result[number] = new SolidColorBrush(pair.Value);
             }
 
             return result;

@@ -25,8 +25,8 @@ namespace FenvaLix.SLDEditor.Converters.MultiSetting
             var result = new object[n];
             // Text that does not parse (empty, or a number still being typed) leaves every item
             // unchanged.
-            var number = double.TryParse($"{value}", out double bnumber)
-                ? bnumber
+            var number = double.TryParse($"{value}", out double parsed)
+                ? parsed
                 : Binding.DoNothing;
 
             foreach (var i in Enumerable.Range(0, n))
