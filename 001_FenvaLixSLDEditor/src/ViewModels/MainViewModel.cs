@@ -27,12 +27,12 @@ namespace FenvaLix.SLDEditor.ViewModels
 { 
     public class MainViewModel : ObservableRecipient, IDisposable 
     { 
-        MainModel _modelItme; 
+        MainModel _modelItem; 
  
         public MainModel ModelItem 
         { 
-            get => _modelItme; 
-            set => SetProperty(ref _modelItme, value); 
+            get => _modelItem; 
+            set => SetProperty(ref _modelItem, value); 
         } 
 
         #region _Variables... 
@@ -79,9 +79,9 @@ namespace FenvaLix.SLDEditor.ViewModels
             ModelItem.BtnCanvasSetting_CheckedChanged = new RelayCommand<object>(new Action<object>(BtnCanvasSetting_CheckedChanged)); 
             ModelItem.PopupCanvasSetting_Closed = new RelayCommand<object>(new Action<object>(PopupCanvasSetting_Closed)); 
 
-            ModelItem.GuideView.GuideAction += (ee, ss) => 
+            ModelItem.GuideView.GuideAction += (sender, type) => 
             { 
-                switch (ss) 
+                switch (type) 
                 { 
                     case GuideType.Copy: 
                         CopyAction(); 
@@ -101,18 +101,18 @@ namespace FenvaLix.SLDEditor.ViewModels
                     case GuideType.PosBack: 
                         // The canvas items and selection are passed as snapshot lists, so the
                         // handler works on copies rather than on live collections.
-                        _zindexHandler.ZindexAction(ModelItem.CanvasItems.OfType<SLDContentControl>().ToList(), ModelItem.SelectedItems.ToList(), ModelItem.SelectedItem, ss); 
+                        _zindexHandler.ZindexAction(ModelItem.CanvasItems.OfType<SLDContentControl>().ToList(), ModelItem.SelectedItems.ToList(), ModelItem.SelectedItem, type); 
                         // Z-order and align changes keep the clipboard, unlike most edits.
                         SaveActionState(false); 
                         break; 
                     default: 
-                        _alignHandler.AlignAction(ModelItem.SelectedItems.ToList(), ss); 
+                        _alignHandler.AlignAction(ModelItem.SelectedItems.ToList(), type); 
                         SaveActionState(false); 
                         break; 
                 } 
             }; 
  
-            Messenger.Register<StuffMessage>(this, new MessageHandler<object, StuffMessage> ((ee, args) => 
+            Messenger.Register<StuffMessage>(this, new MessageHandler<object, StuffMessage> ((recipient, args) => 
             { 
                 switch (args.Value) 
                 { 
@@ -141,7 +141,7 @@ namespace FenvaLix.SLDEditor.ViewModels
                 } 
             })); 
 
-            ModelItem.SelectableArea.GetIncludedCtrl += (ss, ee) => 
+            ModelItem.SelectableArea.GetIncludedCtrl += (sender, e) => 
             { 
                 CheckInnerItems(); 
                 // This flag keeps the following canvas mouse-up from immediately clearing the
@@ -150,16 +150,16 @@ namespace FenvaLix.SLDEditor.ViewModels
             }; 
  
             ModbusManager.LoadResponse += ModbusManager_LoadResponse; 
-            ModbusManager.SaveResponse += (ss, ee) => 
+            ModbusManager.SaveResponse += (sender, e) => 
             { 
-                if (ss is ModbusService ms)  
+                if (sender is ModbusService ms)  
                 { 
                 } 
             }; 
           
-            ModbusManager.IpAddressChanged += (ss, ee) => 
+            ModbusManager.IpAddressChanged += (sender, e) => 
             { 
-                if (ss is ModbusService ms) 
+                if (sender is ModbusService ms) 
                 { 
                     // Whether the IP was empty is captured before the dispatcher call, because
                     // ModelItem.IpAddress is overwritten inside it.
@@ -235,9 +235,9 @@ namespace FenvaLix.SLDEditor.ViewModels
             ModbusManager.InitIpAddress(); 
         } 
  
-        void ModbusManager_LoadResponse(object ss, bool ee) 
+        void ModbusManager_LoadResponse(object sender, bool e) 
         { 
-            if (ss is ModbusService ms) 
+            if (sender is ModbusService ms) 
             { 
                 // Load responses may arrive on a non-UI thread, so canvas work is marshalled to
                 // the dispatcher. The main window's Tag is expected to hold the canvas
@@ -682,18 +682,18 @@ namespace FenvaLix.SLDEditor.ViewModels
             if (args.Source is not FrameworkElement btn)  
                 return; 
  
-            if (btn.Parent is not Popup pp || pp.IsOpen == true)  
+            if (btn.Parent is not Popup popup || popup.IsOpen == true)  
                 return;  
  
-            ToggleButton tele; 
-            if ((tele = pp.Tag as ToggleButton) == null) 
+            ToggleButton toggle; 
+            if ((toggle = popup.Tag as ToggleButton) == null) 
                 return; 
  
             // The toggle is unchecked only if the popup closed because of a click outside the
             // button. A click on the button toggles it by itself.
-            Point pos = args.GetPosition((IInputElement)tele); 
-            if (pos.X < 0 || pos.X > tele.ActualWidth || pos.Y < 0 || pos.Y > tele.ActualHeight)  
-                tele.IsChecked = false;
+            Point pos = args.GetPosition((IInputElement)toggle); 
+            if (pos.X < 0 || pos.X > toggle.ActualWidth || pos.Y < 0 || pos.Y > toggle.ActualHeight)  
+                toggle.IsChecked = false;
         } 
  
         void RedoAction() 
@@ -817,44 +817,44 @@ namespace FenvaLix.SLDEditor.ViewModels
         public void CreateSLDComponent(AStuffComponent item) 
         { 
             item.LatticeMoveSize = ModelItem.LatticeMoveSize; 
-            var csDes = new SLDContentControl(item); 
-            csDes.SettingItems = SettingElement.CreateSettingItems(csDes.Ctrl);
+            var sldControl = new SLDContentControl(item); 
+            sldControl.SettingItems = SettingElement.CreateSettingItems(sldControl.Ctrl);
 
-            csDes.FocusChangedContentControl += (ss, ee) =>  
+            sldControl.FocusChangedContentControl += (sender, e) =>  
             { 
-                if (ss is not SLDContentControl newItem) return; 
+                if (sender is not SLDContentControl newItem) return; 
                 SetSelectedItem(newItem); 
             }; 
 
-            csDes.LocationChanged += (ss, ee) =>  
+            sldControl.LocationChanged += (sender, offset) =>  
             { 
-                if (ss is not SLDContentControl tmpSld) return;             
+                if (sender is not SLDContentControl tmpSld) return;             
                 // If any selected item would leave the canvas, the whole group stays put. The
                 // sender has already moved, so its check uses a zero offset and its own move is
                 // undone. Otherwise every other selected item is shifted by the same delta.
-                if (ModelItem.SelectedItems.Any(f => f == tmpSld ? f.IsOutofLocation(new Point(0, 0)) : f.IsOutofLocation(ee)))  
+                if (ModelItem.SelectedItems.Any(f => f == tmpSld ? f.IsOutofLocation(new Point(0, 0)) : f.IsOutofLocation(offset)))  
                 { 
-                    tmpSld.MoveContent(new Point(-ee.X, -ee.Y)); 
+                    tmpSld.MoveContent(new Point(-offset.X, -offset.Y)); 
                 } 
                 else 
                 { 
                     foreach (SLDContentControl item in ModelItem.SelectedItems.Where(f => !f.Equals(tmpSld))) 
                     { 
-                        item.MoveContent(ee); 
+                        item.MoveContent(offset); 
                     } 
                 }                 
             }; 
  
-            csDes.WidthChanged += (ss, ee) =>  
+            sldControl.WidthChanged += (sender, change) =>  
             { 
-                if (ss is not SLDContentControl tmpSld) return; 
+                if (sender is not SLDContentControl tmpSld) return; 
                 // Group resizing only applies to Data and Label items. If any of them would go out
                 // of bounds, the sender's move and resize are rolled back. Other items that would
                 // fall below their MinWidth are skipped, not clamped.
-                if (ModelItem.SelectedItems.Where(f => f.Ctrl.Category == MenuType.Data || f.Ctrl.Category == MenuType.Label).Any(f => f == tmpSld ? f.IsOutofSize(new Point(0, 0), new Point(0, 0)) : f.IsOutofSize(ee.Item1, ee.Item2))) 
+                if (ModelItem.SelectedItems.Where(f => f.Ctrl.Category == MenuType.Data || f.Ctrl.Category == MenuType.Label).Any(f => f == tmpSld ? f.IsOutofSize(new Point(0, 0), new Point(0, 0)) : f.IsOutofSize(change.Item1, change.Item2))) 
                 { 
-                    tmpSld.MoveContent(new Point(-ee.Item1.X, -ee.Item1.Y)); 
-                    tmpSld.ResizeContent(new Point(-ee.Item2.X, -ee.Item2.Y)); 
+                    tmpSld.MoveContent(new Point(-change.Item1.X, -change.Item1.Y)); 
+                    tmpSld.ResizeContent(new Point(-change.Item2.X, -change.Item2.Y)); 
                 } 
                 else 
                 { 
@@ -867,27 +867,27 @@ namespace FenvaLix.SLDEditor.ViewModels
 
                     foreach (var item in datas)  
                     { 
-                        if (item.Ctrl.MinWidth > item.Width + ee.Item2.X) 
+                        if (item.Ctrl.MinWidth > item.Width + change.Item2.X) 
                             continue; 
                      
-                        item.MoveContent(ee.Item1); 
-                        item.ResizeContent(ee.Item2); 
+                        item.MoveContent(change.Item1); 
+                        item.ResizeContent(change.Item2); 
                     } 
                 }                 
             }; 
  
-            CodeBinder.SetBinding(csDes, ModelItem, "MenuState", SLDContentControl.MenuStateProperty, null, null, null); 
+            CodeBinder.SetBinding(sldControl, ModelItem, "MenuState", SLDContentControl.MenuStateProperty, null, null, null); 
  
             // Seq is assigned before the control is added, so the new item is not counted among
             // its own peers.
-            SetComponentNumber(csDes.Ctrl); 
+            SetComponentNumber(sldControl.Ctrl); 
              
-            ModelItem.CanvasItems.Add(csDes); 
+            ModelItem.CanvasItems.Add(sldControl); 
  
-            csDes.Ctrl.GuidanceVisible = ModelItem.GudianceVisible; 
-            csDes.IsSelected = true; 
+            sldControl.Ctrl.GuidanceVisible = ModelItem.GudianceVisible; 
+            sldControl.IsSelected = true; 
  
-            SetSelectedItem(csDes); 
+            SetSelectedItem(sldControl); 
         } 
 
         void SetComponentNumber(AStuffComponent item) 
@@ -1045,12 +1045,12 @@ namespace FenvaLix.SLDEditor.ViewModels
         { 
             SetSelectedItem(null); 
  
-            Rect paRectangle = new Rect(Canvas.GetLeft(ModelItem.SelectableArea), Canvas.GetTop(ModelItem.SelectableArea), ModelItem.SelectableArea.ActualWidth, ModelItem.SelectableArea.ActualHeight); 
+            Rect areaRect = new Rect(Canvas.GetLeft(ModelItem.SelectableArea), Canvas.GetTop(ModelItem.SelectableArea), ModelItem.SelectableArea.ActualWidth, ModelItem.SelectableArea.ActualHeight); 
  
             foreach (var item in ModelItem.CanvasItems.Where(f => f != ModelItem.SelectableArea).OfType<SLDContentControl>()) 
             { 
                 Rect rect = new Rect(Canvas.GetLeft(item), Canvas.GetTop(item), item.ActualWidth, item.ActualHeight); 
-                if (paRectangle.Contains(rect)) 
+                if (areaRect.Contains(rect)) 
                 { 
                     item.IsSelected = true; 
                     ModelItem.SelectedItems.Add(item); 
@@ -1061,9 +1061,9 @@ namespace FenvaLix.SLDEditor.ViewModels
         #endregion _SelectableArea... 
 
         #region _Common...  
-         Point GetLocation(MouseEventArgs ee, ItemsControl ic)  
+         Point GetLocation(MouseEventArgs args, ItemsControl ic)  
         { 
-            var tempLoc = ee.GetPosition(ic); 
+            var tempLoc = args.GetPosition(ic); 
             // Mouse positions are rounded to whole pixels, so components start on integer
             // coordinates.
             tempLoc.X = Math.Round(tempLoc.X, 0); 
