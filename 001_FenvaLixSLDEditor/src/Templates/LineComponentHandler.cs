@@ -40,7 +40,7 @@ namespace FenvaLix.SLDEditor.Templates
             Height = isHorizontal ? LINE_THICKNESS : Math.Abs(current.Y - start.Y);
         }
 
-        public object Clone()
+        public StuffLine Clone()
         {
             return new StuffLine
             {

@@ -59,25 +59,25 @@ namespace FenvaLix.SLDEditor.ViewModels
 
             ModelItem = new MainModel(); 
 
-            ModelItem.BtnSave_Click = new RelayCommand<object>(new Action<object>(BtnSave_Click)); 
-            ModelItem.BtnLoad_Click = new RelayCommand<object>(new Action<object>(BtnLoad_Click)); 
-            ModelItem.BtnExport_Click = new RelayCommand<object>(new Action<object>(BtnExport_Click)); 
-            ModelItem.BtnRefresh_Click = new RelayCommand<object>(new Action<object>(BtnRefresh_Click)); 
-            ModelItem.BtnImport_Click = new RelayCommand<object>(new Action<object>(BtnImport_Click)); 
-            ModelItem.BtnCanvasSetting_Click = new RelayCommand<object>(new Action<object>(BtnCanvasSetting_Click)); 
+            ModelItem.BtnSave_Click = new RelayCommand<object>(BtnSave_Click); 
+            ModelItem.BtnLoad_Click = new RelayCommand<object>(BtnLoad_Click); 
+            ModelItem.BtnExport_Click = new RelayCommand<object>(BtnExport_Click); 
+            ModelItem.BtnRefresh_Click = new RelayCommand<object>(BtnRefresh_Click); 
+            ModelItem.BtnImport_Click = new RelayCommand<object>(BtnImport_Click); 
+            ModelItem.BtnCanvasSetting_Click = new RelayCommand<object>(BtnCanvasSetting_Click); 
  
-            ModelItem.MainCanvas_Drop = new RelayCommand<object>(new Action<object>(MainCanvas_Drop)); 
-            ModelItem.MainCanvas_MouseDown = new RelayCommand<object>(new Action<object>(MainCanvas_MouseDown)); 
-            ModelItem.MainCanvas_MouseMove = new RelayCommand<object>(new Action<object>(MainCanvas_MouseMove)); 
-            ModelItem.MainCanvas_PreviewMouseUp = new RelayCommand<object>(new Action<object>(MainCanvas_PreviewMouseUp)); 
-            ModelItem.MainCanvas_MouseUp = new RelayCommand<object>(new Action<object>(MainCanvas_MouseUp)); 
+            ModelItem.MainCanvas_Drop = new RelayCommand<object>(MainCanvas_Drop); 
+            ModelItem.MainCanvas_MouseDown = new RelayCommand<object>(MainCanvas_MouseDown); 
+            ModelItem.MainCanvas_MouseMove = new RelayCommand<object>(MainCanvas_MouseMove); 
+            ModelItem.MainCanvas_PreviewMouseUp = new RelayCommand<object>(MainCanvas_PreviewMouseUp); 
+            ModelItem.MainCanvas_MouseUp = new RelayCommand<object>(MainCanvas_MouseUp); 
  
-            ModelItem.Main_KeyDown = new RelayCommand<object>(new Action<object>(Main_KeyDown)); 
-            ModelItem.Main_MouseUp = new RelayCommand<object>(new Action<object>(Main_MouseUp)); 
-            ModelItem.Main_MouseMove = new RelayCommand<object>(new Action<object>(Main_MouseMove)); 
+            ModelItem.Main_KeyDown = new RelayCommand<object>(Main_KeyDown); 
+            ModelItem.Main_MouseUp = new RelayCommand<object>(Main_MouseUp); 
+            ModelItem.Main_MouseMove = new RelayCommand<object>(Main_MouseMove); 
  
-            ModelItem.BtnCanvasSetting_CheckedChanged = new RelayCommand<object>(new Action<object>(BtnCanvasSetting_CheckedChanged)); 
-            ModelItem.PopupCanvasSetting_Closed = new RelayCommand<object>(new Action<object>(PopupCanvasSetting_Closed)); 
+            ModelItem.BtnCanvasSetting_CheckedChanged = new RelayCommand<object>(BtnCanvasSetting_CheckedChanged); 
+            ModelItem.PopupCanvasSetting_Closed = new RelayCommand<object>(PopupCanvasSetting_Closed); 
 
             ModelItem.GuideView.GuideAction += (sender, type) => 
             { 
@@ -286,14 +286,14 @@ namespace FenvaLix.SLDEditor.ViewModels
             } 
             else if (ModelItem.CanvasItems.Count > 1)  
             { 
-                UMessageBox.ShowMessage(_Extention.MESSAGE_WARNING_EXIST_LOAD, _Extention.CAPTION_WARNING, EDialogHostType.ShowDialog, EMessagePopUpIconType.Warnig, EMessagePopUpBoxType.YesNo, new Action<bool>(arg => 
+                UMessageBox.ShowMessage(_Extention.MESSAGE_WARNING_EXIST_LOAD, _Extention.CAPTION_WARNING, EDialogHostType.ShowDialog, EMessagePopUpIconType.Warnig, EMessagePopUpBoxType.YesNo, arg => 
                 { 
                     if (arg == true) ModbusManager.LoadSldXml(); 
-                })); 
+                }); 
             } 
             else 
             { 
-                UMessageBox.ShowMessage(_Extention.MESSAGE_WARNING_LOAD, _Extention.CAPTION_WARNING, EDialogHostType.ShowDialog, EMessagePopUpIconType.Warnig, EMessagePopUpBoxType.YesNo, new Action<bool>(arg => { if (arg == true) ModbusManager.LoadSldXml(); })); 
+                UMessageBox.ShowMessage(_Extention.MESSAGE_WARNING_LOAD, _Extention.CAPTION_WARNING, EDialogHostType.ShowDialog, EMessagePopUpIconType.Warnig, EMessagePopUpBoxType.YesNo, arg => { if (arg == true) ModbusManager.LoadSldXml(); }); 
             } 
         }  
          
@@ -691,7 +691,7 @@ namespace FenvaLix.SLDEditor.ViewModels
  
             // The toggle is unchecked only if the popup closed because of a click outside the
             // button. A click on the button toggles it by itself.
-            Point pos = args.GetPosition((IInputElement)toggle); 
+            Point pos = args.GetPosition(toggle); 
             if (pos.X < 0 || pos.X > toggle.ActualWidth || pos.Y < 0 || pos.Y > toggle.ActualHeight)  
                 toggle.IsChecked = false;
         } 
@@ -1033,9 +1033,9 @@ namespace FenvaLix.SLDEditor.ViewModels
             // Only the clone becomes a real component. The temporary handler is always removed
             // afterwards.
             var newLine = LineCtrl.Clone(); 
-            (newLine as StuffLine).ParentsCanvas = canvas;
+            newLine.ParentsCanvas = canvas;
  
-            CreateSLDComponent(newLine as StuffLine); 
+            CreateSLDComponent(newLine); 
             RemoveDrawingLine(); 
         }
         #endregion _Functions... 

@@ -51,7 +51,7 @@ namespace FenvaLix.SLDEditor.ViewModels
             // Clearing keyboard focus and focusing the main window content first lets the logical
             // focus below move onto the component rather than stay in the list.
             Keyboard.ClearFocus();
-            (((ContentControl)Application.Current.MainWindow).Content as FrameworkElement).Focus();
+            (Application.Current.MainWindow.Content as FrameworkElement).Focus();
             FocusManager.SetFocusedElement(FocusManager.GetFocusScope(setting), ModelItems.SLD);
         }
 
