@@ -44,9 +44,7 @@ namespace FenvaLix.SLDEditor.Templates
             FocusVisualStyle = null;
 
             _radioButton = new RadioButton();
-            var radioresource = ResourceDic.GetResource( DictionaryType.Button )?["RadioButtonDecorator"] as Style;
-            
-            _radioButton.Style = radioresource;
+            _radioButton.Style = ResourceDic.GetResource( DictionaryType.Button )?["RadioButtonDecorator"] as Style;
             _radioButton.Content = Ctrl.Content;
             _radioButton.Height = _radioButton.Width = 30;
             // Shares the group with the line tool button, so only one palette tool can be selected

@@ -99,10 +99,8 @@ namespace FenvaLix.SLDEditor.Templates
         {
             // If the image-button dictionary is unavailable, or the key is missing or not a Style,
             // this yields null and the control uses its default style.
-            Style buttonContentStyle =
+            Style =
                 ResourceDic.GetResource(DictionaryType.ImageButton)?["ButtonContentTemplate"] as Style;
-
-            Style = buttonContentStyle;
 
             AllowDrop = false;
         }
@@ -115,7 +113,7 @@ namespace FenvaLix.SLDEditor.Templates
         {
             // ImageSource is cloned as a Freezable, so the copy does not share a modifiable image
             // with the original. A null source stays null.
-            var clon = new ImageTextButton
+            return new ImageTextButton
             {
                 AlignVertical = this.AlignVertical,
                 ImageSize = this.ImageSize,
@@ -130,8 +128,6 @@ namespace FenvaLix.SLDEditor.Templates
                 IsChecked = this.IsChecked,
                 ImageSource = this.ImageSource?.Clone(),
             };
-
-            return clon;
         }
     }
 }

@@ -57,7 +57,6 @@ namespace FenvaLix.SLDEditor.Templates
                 // position.
                 SLDElement.LocX = Canvas.GetLeft(item);
                 SLDElement.LocY = Canvas.GetTop(item);
-                String pp = SLDElement.StartPos;
             }
         }
 
@@ -71,7 +70,6 @@ namespace FenvaLix.SLDEditor.Templates
                     // A drag that ends where it began sends no action-complete message.
                     if ((_startPos.X != SLDElement.LocX) || (_startPos.Y != SLDElement.LocY))
                     {
-                        string pp = this.SLDElement.StartPos;
                         SLDElement.MessageEx.SendActionCompleteMessage();
                     }
                 }

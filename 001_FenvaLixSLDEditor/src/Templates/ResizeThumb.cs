@@ -119,13 +119,12 @@ namespace FenvaLix.SLDEditor.Templates
             {
                 if (!(_designerItem is SLDContentControl sldContentControl))
                     return;
-                SLDContentControl SLDCCtrl = (SLDContentControl)_designerItem;
 
                 double deltaVertical, deltaHorizontal;
-                double newLeft = SLDCCtrl.Ctrl.LocX;
-                double newTop = SLDCCtrl.Ctrl.LocY;
-                double newWidth = SLDCCtrl.Ctrl.Width;
-                double newHeight = SLDCCtrl.Ctrl.Height;
+                double newLeft = sldContentControl.Ctrl.LocX;
+                double newTop = sldContentControl.Ctrl.LocY;
+                double newWidth = sldContentControl.Ctrl.Width;
+                double newHeight = sldContentControl.Ctrl.Height;
 
                 switch (VerticalAlignment)
                 {
@@ -140,7 +139,7 @@ namespace FenvaLix.SLDEditor.Templates
                         // handle leaves top and left unchanged.
                         newTop = Canvas.GetTop(_designerItem) + _transformOrigin.Y * deltaVertical * (1 - Math.Cos(-_angle));
                         newLeft = Canvas.GetLeft(_designerItem) - deltaVertical * _transformOrigin.Y * Math.Sin(-_angle);
-                        newHeight = SLDCCtrl.Ctrl.Height - deltaVertical;
+                        newHeight = sldContentControl.Ctrl.Height - deltaVertical;
                         LocX_Y = true;
                         break;
                     case System.Windows.VerticalAlignment.Top:
@@ -150,7 +149,7 @@ namespace FenvaLix.SLDEditor.Templates
                         // fixed while the top moves.
                         newTop = Canvas.GetTop(_designerItem) + deltaVertical * Math.Cos(-_angle) + _transformOrigin.Y * deltaVertical * (1 - Math.Cos(-_angle));
                         newLeft = Canvas.GetLeft(_designerItem) + deltaVertical * Math.Sin(-_angle) - _transformOrigin.Y * deltaVertical * Math.Sin(-_angle);
-                        newHeight = SLDCCtrl.Ctrl.Height - deltaVertical;
+                        newHeight = sldContentControl.Ctrl.Height - deltaVertical;
                         LocX_Y = true;
                         break;
                 }
@@ -164,7 +163,7 @@ namespace FenvaLix.SLDEditor.Templates
                         deltaHorizontal = Math.Ceiling(deltaHorizontal);
                         newTop = newTop + deltaHorizontal * Math.Sin(_angle) - _transformOrigin.X * deltaHorizontal * Math.Sin(_angle);
                         newLeft = newLeft + deltaHorizontal * Math.Cos(_angle) + _transformOrigin.X * deltaHorizontal * (1 - Math.Cos(_angle));
-                        newWidth = SLDCCtrl.Ctrl.Width - deltaHorizontal;
+                        newWidth = sldContentControl.Ctrl.Width - deltaHorizontal;
                         LocX_Y = true;
                         break;
                     case System.Windows.HorizontalAlignment.Right:
@@ -172,13 +171,13 @@ namespace FenvaLix.SLDEditor.Templates
                         deltaHorizontal = Math.Ceiling(deltaHorizontal);
                         newTop = newTop - _transformOrigin.X * deltaHorizontal * Math.Sin(_angle);
                         newLeft = newLeft + deltaHorizontal * _transformOrigin.X * (1 - Math.Cos(_angle));
-                        newWidth = SLDCCtrl.Ctrl.Width - deltaHorizontal;
+                        newWidth = sldContentControl.Ctrl.Width - deltaHorizontal;
                         LocX_Y = true;
                         break;
                 }
 
                 // The bounds check runs when any edge moved.
-                if (LocX_Y && SLDCCtrl.IsOutofLocation(new Point(newLeft, newTop), new Size(newWidth, newHeight)))
+                if (LocX_Y && sldContentControl.IsOutofLocation(new Point(newLeft, newTop), new Size(newWidth, newHeight)))
                 {
                     // Leaving Handled false and skipping Resize drops this step. The next delta
                     // starts again from the current values.
@@ -186,7 +185,7 @@ namespace FenvaLix.SLDEditor.Templates
                     return; //  패턴이 Image_Bit Pattern_Loc 벗어나면, 명령 확정 X
                 }
 
-                Resize(SLDCCtrl, new Point(newLeft, newTop), new Size(newWidth, newHeight));
+                Resize(sldContentControl, new Point(newLeft, newTop), new Size(newWidth, newHeight));
             }
 
             e.Handled = true;

@@ -91,8 +91,7 @@ namespace FenvaLix.SLDEditor.Templates
 
         public void AngleChanged()
         {
-            RotateTransform rt = new RotateTransform(Ctrl.Angle);
-            RenderTransform = rt;
+            RenderTransform = new RotateTransform(Ctrl.Angle);
 
             StuffSymbol symbol = Ctrl as StuffSymbol;
             if (symbol == null) return;
@@ -105,8 +104,7 @@ namespace FenvaLix.SLDEditor.Templates
         #region Methods
         private void InitContentControl()
         {
-            var style = ResourceDic.GetResource(DictionaryType.SLD)?["SLDContentControlStyle"] as Style;
-            Style = style;
+            Style = ResourceDic.GetResource(DictionaryType.SLD)?["SLDContentControlStyle"] as Style;
             Focusable = true;
             IsTabStop = false;
             this.SetBinding(Ctrl, "Width", WidthProperty);

@@ -646,17 +646,15 @@ namespace FenvaLix.SLDEditor.ViewModels
  
             foreach (AStuffComponent item in ModelItem.CopiedItems.OfType<AStuffComponent>()) 
             { 
-                // AStuffComponent is copied by reference here, so the offset and new Seq are
+                // The item itself is changed, not a copy, so the offset and new Seq are
                 // written straight onto the CopiedItems entries. Each paste therefore lands 15 px
                 // further from the last one, for example 100 → 115 → 130.
-                var newItem = item; 
- 
-                newItem.LocX = item.LocX + 15; 
-                newItem.LocY = item.LocY + 15; 
+                item.LocX = item.LocX + 15; 
+                item.LocY = item.LocY + 15; 
 
-                SetComponentNumber(newItem); 
+                SetComponentNumber(item); 
  
-                copyTempList.Add(newItem); 
+                copyTempList.Add(item); 
             } 
             return copyTempList; 
         } 

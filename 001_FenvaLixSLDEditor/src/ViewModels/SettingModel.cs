@@ -115,8 +115,7 @@ namespace FenvaLix.SLDEditor.ViewModels
             {
                 // Focus moves to the next element in tab order; the text box may still keep focus
                 // if nothing can take it.
-                TraversalRequest tRequest = new TraversalRequest(FocusNavigationDirection.Next);
-                tb.MoveFocus(tRequest);
+                tb.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
             }
         }
 
