@@ -27,7 +27,7 @@ namespace FenvaLix.SLDEditor.Templates
 
         public static readonly DependencyProperty IsMainSelectedProperty =
             DependencyProperty.Register("IsMainSelected", typeof(bool), typeof(ResizeThumb),
-                new FrameworkPropertyMetadata(false, tempCallback));
+                new FrameworkPropertyMetadata(false, IsMainSelected_Changed));
 
         public Boolean IsMainSelected
         {
@@ -35,7 +35,7 @@ namespace FenvaLix.SLDEditor.Templates
             set { SetValue(IsMainSelectedProperty, value); }
         }
 
-        private static void tempCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        private static void IsMainSelected_Changed(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
         }
 

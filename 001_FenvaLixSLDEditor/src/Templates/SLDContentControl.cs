@@ -119,7 +119,7 @@ namespace FenvaLix.SLDEditor.Templates
             {
                 AngleChanged();
             }
-            PreviewMouseDown += (senders, ee) =>
+            PreviewMouseDown += (sender, e) =>
             {
                 // Clicks select only in normal mode, so in line mode a click does not change the
                 // selection.

@@ -50,8 +50,8 @@ namespace FenvaLix.SLDEditor.ViewModels
         {
             // The command parameter must be the routed event args of the click; any other
             // parameter is ignored without raising an action.
-            if (!(obj is System.Windows.RoutedEventArgs sender)) return;
-            if (!(sender.Source is System.Windows.Controls.Button btn)) return;
+            if (!(obj is System.Windows.RoutedEventArgs args)) return;
+            if (!(args.Source is System.Windows.Controls.Button btn)) return;
             // The button Tag is read as text and must match a GuideType name; a missing or unknown
             // Tag raises nothing.
             if (!Enum.TryParse($"{btn.Tag}", out GuideType guide)) return;

@@ -49,7 +49,7 @@ namespace FenvaLix.SLDEditor.ViewModels
         private Rect _viewPort;
         private Rect _viewBox;
 
-        private bool _GudienceVisible;
+        private bool _gudianceVisible;
         private bool _canvasSettingViewVisible;
         private string _ipAddress;
 
@@ -241,11 +241,11 @@ namespace FenvaLix.SLDEditor.ViewModels
         {
             get
             {
-                return _GudienceVisible;
+                return _gudianceVisible;
             }
             set
             {
-                SetProperty(ref _GudienceVisible, value);
+                SetProperty(ref _gudianceVisible, value);
             }
         }
 
@@ -340,7 +340,7 @@ namespace FenvaLix.SLDEditor.ViewModels
             // properties panel through its CollectionChanged handler.
             SettingView.SetSeletedItem(SelectedItems);
             CanvasSettingView = App.Services.GetService(typeof(CanvasSettingViewModel)) as CanvasSettingViewModel;
-            CanvasSettingView.CallFormClose += (ss, ee) =>
+            CanvasSettingView.CallFormClose += (sender, e) =>
             {
                 CanvasSettingViewVisible = false;
             };
