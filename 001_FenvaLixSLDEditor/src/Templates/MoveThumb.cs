@@ -25,7 +25,7 @@ namespace FenvaLix.SLDEditor.Templates
         }
 
         private Point _startPos { get; set; }
-        private bool _delKeyEscapeKeyDowned = false;
+        private bool _isDragCancelled = false;
         private bool _isOverThreshold = false;
 
         public MoveThumb()
@@ -51,7 +51,7 @@ namespace FenvaLix.SLDEditor.Templates
             {
                 Canvas.SetLeft(item, Math.Round(_startPos.X));
                 Canvas.SetTop(item, Math.Round(_startPos.Y));
-                _delKeyEscapeKeyDowned = true;
+                _isDragCancelled = true;
 
                 // The model is then synced from the canvas, so both hold the same rounded start
                 // position.
@@ -81,7 +81,7 @@ namespace FenvaLix.SLDEditor.Templates
         private void MoveThumb_DragStarted(object sender, DragStartedEventArgs e)
         {
             ContentControl item = this.DataContext as ContentControl;
-            _delKeyEscapeKeyDowned = false;
+            _isDragCancelled = false;
 
             if (item != null)
             {
@@ -99,7 +99,7 @@ namespace FenvaLix.SLDEditor.Templates
                 return;
             }
 
-            if (_delKeyEscapeKeyDowned) return;
+            if (_isDragCancelled) return;
 
             if (item != null)
             {

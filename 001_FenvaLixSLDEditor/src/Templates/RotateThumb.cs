@@ -62,14 +62,14 @@ namespace FenvaLix.SLDEditor.Templates
             // Snaps to a multiple of 90 kept in 0..359. An initial 90 plus 100 gives 190, and
             // 190/90 rounds to 2, giving 180; -90 becomes 270. Math.Round rounds halves to even,
             // so 45 gives 0 and 135 gives 180.
-            var angle2 = (Math.Round((initialAngle + Math.Round(angle, 0) % 360) / 90.0, 0) * 90 + 360) % 360;
-            rotateTransform.Angle = angle2;
+            var snappedAngle = (Math.Round((initialAngle + Math.Round(angle, 0) % 360) / 90.0, 0) * 90 + 360) % 360;
+            rotateTransform.Angle = snappedAngle;
 
             // The model is updated and the message sent only when the snapped angle differs from
             // the stored one.
-            if (SLDElement != null && SLDElement.Angle != angle2)
+            if (SLDElement != null && SLDElement.Angle != snappedAngle)
             {
-                SLDElement.Angle = angle2;
+                SLDElement.Angle = snappedAngle;
                 SLDElement.MessageEx.SendActionCompleteMessage();
             }
 
