@@ -60,8 +60,8 @@ namespace NorraTro.View.A7300.Event
         private UserButtonDrop ubdEventSignal;
         private System.Windows.Forms.DataGridViewTextBoxColumn colIndex;
         private System.Windows.Forms.DataGridViewTextBoxColumn colTypeA;
-        private System.Windows.Forms.DataGridViewTextBoxColumn Column1;
-        private System.Windows.Forms.DataGridViewTextBoxColumn Column2;
+        private System.Windows.Forms.DataGridViewTextBoxColumn colSignal;
+        private System.Windows.Forms.DataGridViewTextBoxColumn colFunction;
         private System.Windows.Forms.DataGridViewTextBoxColumn colDate;
         private System.Windows.Forms.DataGridViewTextBoxColumn colDetail;
         private System.Windows.Forms.DataGridViewTextBoxColumn colSupple;
@@ -924,8 +924,8 @@ namespace NorraTro.View.A7300.Event
             this.dvEvent = new System.Windows.Forms.DataGridView();
             this.colIndex = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colTypeA = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.Column1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.Column2 = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.colSignal = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.colFunction = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colDate = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colDetail = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colSupple = new System.Windows.Forms.DataGridViewTextBoxColumn();
@@ -987,8 +987,8 @@ namespace NorraTro.View.A7300.Event
             this.dvEvent.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.colIndex,
             this.colTypeA,
-            this.Column1,
-            this.Column2,
+            this.colSignal,
+            this.colFunction,
             this.colDate,
             this.colDetail,
             this.colSupple});
@@ -1028,23 +1028,23 @@ namespace NorraTro.View.A7300.Event
             this.colTypeA.Resizable = System.Windows.Forms.DataGridViewTriState.False;
             this.colTypeA.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
             // 
-            // Column1
+            // colSignal
             // 
-            this.Column1.HeaderText = "Signal";
-            this.Column1.Name = "Column1";
-            this.Column1.ReadOnly = true;
-            this.Column1.Resizable = System.Windows.Forms.DataGridViewTriState.False;
-            this.Column1.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
-            this.Column1.Width = 60;
+            this.colSignal.HeaderText = "Signal";
+            this.colSignal.Name = "colSignal";
+            this.colSignal.ReadOnly = true;
+            this.colSignal.Resizable = System.Windows.Forms.DataGridViewTriState.False;
+            this.colSignal.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            this.colSignal.Width = 60;
             // 
-            // Column2
+            // colFunction
             // 
-            this.Column2.HeaderText = "Function";
-            this.Column2.Name = "Column2";
-            this.Column2.ReadOnly = true;
-            this.Column2.Resizable = System.Windows.Forms.DataGridViewTriState.False;
-            this.Column2.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
-            this.Column2.Width = 60;
+            this.colFunction.HeaderText = "Function";
+            this.colFunction.Name = "colFunction";
+            this.colFunction.ReadOnly = true;
+            this.colFunction.Resizable = System.Windows.Forms.DataGridViewTriState.False;
+            this.colFunction.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.NotSortable;
+            this.colFunction.Width = 60;
             // 
             // colDate
             // 
