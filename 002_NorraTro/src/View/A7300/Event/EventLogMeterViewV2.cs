@@ -40,7 +40,7 @@ namespace NorraTro.View.A7300.Event
         private UserSideDock usRight;
         private UserButtonExit ubClose;
         private UserTextBox usCurrIPAddr;
-        private UserShape userShape3;
+        private UserShape usIPAddrLabel;
         private UserMenuTitle usTop;
         private UserPanelTrail pBottom;
         private UserShape usBottom;
@@ -66,10 +66,10 @@ namespace NorraTro.View.A7300.Event
         private System.Windows.Forms.DataGridViewTextBoxColumn colDetail;
         private System.Windows.Forms.DataGridViewTextBoxColumn colSupple;
         private UserButtonDrop ubdComtrade;
-        private System.Windows.Forms.Label userShape1;
-        private System.Windows.Forms.Label userShape2;
+        private System.Windows.Forms.Label sepExport;
+        private System.Windows.Forms.Label sepPopups;
         private UserTextBox usBackupDate;
-        private UserShape userShape4;
+        private UserShape usBackupDateLabel;
 
         public DaldadexType Alias { get; set; }
 
@@ -931,11 +931,11 @@ namespace NorraTro.View.A7300.Event
             this.colSupple = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.flpCtrl = new System.Windows.Forms.FlowLayoutPanel();
             this.ubdComtrade = new NorraTro.Presentation.UserButtonDrop();
-            this.userShape1 = new System.Windows.Forms.Label();
+            this.sepExport = new System.Windows.Forms.Label();
             this.ubdTrend = new NorraTro.Presentation.UserButtonDrop();
             this.ubdWaveform = new NorraTro.Presentation.UserButtonDrop();
             this.ubdPQCurve = new NorraTro.Presentation.UserButtonDrop();
-            this.userShape2 = new System.Windows.Forms.Label();
+            this.sepPopups = new System.Windows.Forms.Label();
             this.ubdEventFunction = new NorraTro.Presentation.UserButtonDrop();
             this.ubdEventSignal = new NorraTro.Presentation.UserButtonDrop();
             this.ubdEventType = new NorraTro.Presentation.UserButtonDrop();
@@ -943,7 +943,7 @@ namespace NorraTro.View.A7300.Event
             this.mmEvent = new NorraTro.Presentation.UserVScroll();
             this.usCurrIPAddr = new NorraTro.Presentation.UserTextBox();
             this.usTitle = new NorraTro.Presentation.UserGroupLabel();
-            this.userShape3 = new NorraTro.Presentation.UserShape();
+            this.usIPAddrLabel = new NorraTro.Presentation.UserShape();
             this.ubClose = new NorraTro.Presentation.UserButtonExit();
             this.usRight = new NorraTro.Presentation.UserSideDock();
             this.usLeft = new NorraTro.Presentation.UserSideDock();
@@ -954,7 +954,7 @@ namespace NorraTro.View.A7300.Event
             this.ubReset = new NorraTro.Presentation.UserButtonTrail();
             this.usBottom = new NorraTro.Presentation.UserShape();
             this.usBackupDate = new NorraTro.Presentation.UserTextBox();
-            this.userShape4 = new NorraTro.Presentation.UserShape();
+            this.usBackupDateLabel = new NorraTro.Presentation.UserShape();
             ((System.ComponentModel.ISupportInitialize)(this.dvEvent)).BeginInit();
             this.flpCtrl.SuspendLayout();
             this.pBottom.SuspendLayout();
@@ -1080,11 +1080,11 @@ namespace NorraTro.View.A7300.Event
             this.flpCtrl.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.flpCtrl.BackColor = System.Drawing.Color.FromArgb(197, 210, 229);
             this.flpCtrl.Controls.Add(this.ubdComtrade);
-            this.flpCtrl.Controls.Add(this.userShape1);
+            this.flpCtrl.Controls.Add(this.sepExport);
             this.flpCtrl.Controls.Add(this.ubdTrend);
             this.flpCtrl.Controls.Add(this.ubdWaveform);
             this.flpCtrl.Controls.Add(this.ubdPQCurve);
-            this.flpCtrl.Controls.Add(this.userShape2);
+            this.flpCtrl.Controls.Add(this.sepPopups);
             this.flpCtrl.Controls.Add(this.ubdEventFunction);
             this.flpCtrl.Controls.Add(this.ubdEventSignal);
             this.flpCtrl.Controls.Add(this.ubdEventType);
@@ -1110,15 +1110,15 @@ namespace NorraTro.View.A7300.Event
             this.ubdComtrade.ThemeBorderColor = System.Drawing.Color.FromArgb(235, 240, 247);
             this.ubdComtrade.Click += new System.EventHandler(this.UbdComtrade_Click);
             // 
-            // userShape1
+            // sepExport
             // 
-            this.userShape1.BackColor = System.Drawing.Color.FromArgb(162, 183, 213);
-            this.userShape1.Location = new System.Drawing.Point(480, 4);
-            this.userShape1.Margin = new System.Windows.Forms.Padding(4, 4, 1, 4);
-            this.userShape1.Name = "userShape1";
-            this.userShape1.Size = new System.Drawing.Size(1, 16);
-            this.userShape1.TabIndex = 7;
-            this.userShape1.Text = "userShape1";
+            this.sepExport.BackColor = System.Drawing.Color.FromArgb(162, 183, 213);
+            this.sepExport.Location = new System.Drawing.Point(480, 4);
+            this.sepExport.Margin = new System.Windows.Forms.Padding(4, 4, 1, 4);
+            this.sepExport.Name = "sepExport";
+            this.sepExport.Size = new System.Drawing.Size(1, 16);
+            this.sepExport.TabIndex = 7;
+            this.sepExport.Text = "userShape1";
             // 
             // ubdTrend
             // 
@@ -1165,15 +1165,15 @@ namespace NorraTro.View.A7300.Event
             this.ubdPQCurve.ThemeBorderColor = System.Drawing.Color.FromArgb(235, 240, 247);
             this.ubdPQCurve.Click += new System.EventHandler(this.UbdPQCurve_Click);
             // 
-            // userShape2
+            // sepPopups
             // 
-            this.userShape2.BackColor = System.Drawing.Color.FromArgb(162, 183, 213);
-            this.userShape2.Location = new System.Drawing.Point(249, 4);
-            this.userShape2.Margin = new System.Windows.Forms.Padding(4, 4, 1, 4);
-            this.userShape2.Name = "userShape2";
-            this.userShape2.Size = new System.Drawing.Size(1, 16);
-            this.userShape2.TabIndex = 3;
-            this.userShape2.Text = "userShape2";
+            this.sepPopups.BackColor = System.Drawing.Color.FromArgb(162, 183, 213);
+            this.sepPopups.Location = new System.Drawing.Point(249, 4);
+            this.sepPopups.Margin = new System.Windows.Forms.Padding(4, 4, 1, 4);
+            this.sepPopups.Name = "sepPopups";
+            this.sepPopups.Size = new System.Drawing.Size(1, 16);
+            this.sepPopups.TabIndex = 3;
+            this.sepPopups.Text = "userShape2";
             // 
             // ubdEventFunction
             // 
@@ -1278,19 +1278,19 @@ namespace NorraTro.View.A7300.Event
             this.usTitle.TabIndex = 9;
             this.usTitle.Text = "Power Quality";
             // 
-            // userShape3
+            // usIPAddrLabel
             // 
-            this.userShape3.Alignment = System.Drawing.StringAlignment.Near;
-            this.userShape3.AllowNarrowSetWidth = true;
-            this.userShape3.CustomObject = null;
-            this.userShape3.Font = new System.Drawing.Font("Segoe UI", 9F);
-            this.userShape3.Location = new System.Drawing.Point(13, 30);
-            this.userShape3.Name = "userShape3";
-            this.userShape3.Offset = new System.Drawing.Point(1, 0);
-            this.userShape3.Shape = NorraTro.Presentation.UserShape.ShapeType.Label;
-            this.userShape3.Size = new System.Drawing.Size(75, 23);
-            this.userShape3.TabIndex = 3;
-            this.userShape3.Text = "IP Address";
+            this.usIPAddrLabel.Alignment = System.Drawing.StringAlignment.Near;
+            this.usIPAddrLabel.AllowNarrowSetWidth = true;
+            this.usIPAddrLabel.CustomObject = null;
+            this.usIPAddrLabel.Font = new System.Drawing.Font("Segoe UI", 9F);
+            this.usIPAddrLabel.Location = new System.Drawing.Point(13, 30);
+            this.usIPAddrLabel.Name = "usIPAddrLabel";
+            this.usIPAddrLabel.Offset = new System.Drawing.Point(1, 0);
+            this.usIPAddrLabel.Shape = NorraTro.Presentation.UserShape.ShapeType.Label;
+            this.usIPAddrLabel.Size = new System.Drawing.Size(75, 23);
+            this.usIPAddrLabel.TabIndex = 3;
+            this.usIPAddrLabel.Text = "IP Address";
             // 
             // ubClose
             // 
@@ -1424,34 +1424,34 @@ namespace NorraTro.View.A7300.Event
             this.usBackupDate.Size = new System.Drawing.Size(150, 23);
             this.usBackupDate.TabIndex = 6;
             // 
-            // userShape4
+            // usBackupDateLabel
             // 
-            this.userShape4.Alignment = System.Drawing.StringAlignment.Near;
-            this.userShape4.AllowNarrowSetWidth = true;
-            this.userShape4.CustomObject = null;
-            this.userShape4.Font = new System.Drawing.Font("Segoe UI", 9F);
-            this.userShape4.Location = new System.Drawing.Point(233, 30);
-            this.userShape4.Margin = new System.Windows.Forms.Padding(26, 3, 3, 3);
-            this.userShape4.Name = "userShape4";
-            this.userShape4.Offset = new System.Drawing.Point(1, 0);
-            this.userShape4.Shape = NorraTro.Presentation.UserShape.ShapeType.Label;
-            this.userShape4.Size = new System.Drawing.Size(75, 23);
-            this.userShape4.TabIndex = 5;
-            this.userShape4.Text = "Backup Date";
+            this.usBackupDateLabel.Alignment = System.Drawing.StringAlignment.Near;
+            this.usBackupDateLabel.AllowNarrowSetWidth = true;
+            this.usBackupDateLabel.CustomObject = null;
+            this.usBackupDateLabel.Font = new System.Drawing.Font("Segoe UI", 9F);
+            this.usBackupDateLabel.Location = new System.Drawing.Point(233, 30);
+            this.usBackupDateLabel.Margin = new System.Windows.Forms.Padding(26, 3, 3, 3);
+            this.usBackupDateLabel.Name = "usBackupDateLabel";
+            this.usBackupDateLabel.Offset = new System.Drawing.Point(1, 0);
+            this.usBackupDateLabel.Shape = NorraTro.Presentation.UserShape.ShapeType.Label;
+            this.usBackupDateLabel.Size = new System.Drawing.Size(75, 23);
+            this.usBackupDateLabel.TabIndex = 5;
+            this.usBackupDateLabel.Text = "Backup Date";
             // 
             // EventLogMeterViewV2
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.BackColor = System.Drawing.SystemColors.Window;
             this.Controls.Add(this.usBackupDate);
-            this.Controls.Add(this.userShape4);
+            this.Controls.Add(this.usBackupDateLabel);
             this.Controls.Add(this.mmEvent);
             this.Controls.Add(this.dvEvent);
             this.Controls.Add(this.flpCtrl);
             this.Controls.Add(this.cbSupplementary);
             this.Controls.Add(this.usCurrIPAddr);
             this.Controls.Add(this.usTitle);
-            this.Controls.Add(this.userShape3);
+            this.Controls.Add(this.usIPAddrLabel);
             this.Controls.Add(this.ubClose);
             this.Controls.Add(this.usRight);
             this.Controls.Add(this.usLeft);

@@ -40,7 +40,7 @@ namespace NorraTro.View.A7300.Event {
         private UserSideDock usRight;
         private UserButtonExit ubClose;
         private UserTextBox usCurrIPAddr;
-        private UserShape userShape3;
+        private UserShape usIPAddrLabel;
         private UserMenuTitle usTop;
         private UserPanelTrail pBottom;
         private UserShape usBottom;
@@ -57,9 +57,9 @@ namespace NorraTro.View.A7300.Event {
         private DataGridViewTextBoxColumn colTypeA;
         private DataGridViewTextBoxColumn colDate;
         private DataGridViewTextBoxColumn colDetail;
-        private Label userShape2;
+        private Label sepContents;
         private UserTextBox usBackupDate;
-        private UserShape userShape4;
+        private UserShape usBackupDateLabel;
 
         public bool IsUserDisposable {
             get { return _isUserDisposable; }
@@ -394,7 +394,7 @@ namespace NorraTro.View.A7300.Event {
             this.ubdEventType = new UserButtonDrop();
             this.usTitle = new UserGroupLabel();
             this.usCurrIPAddr = new UserTextBox();
-            this.userShape3 = new UserShape();
+            this.usIPAddrLabel = new UserShape();
             this.ubClose = new UserButtonExit();
             this.usRight = new UserSideDock();
             this.usLeft = new UserSideDock();
@@ -412,9 +412,9 @@ namespace NorraTro.View.A7300.Event {
             this.mmEvent = new UserVScroll();
             this.flpCtrl = new FlowLayoutPanel();
             this.ubdFilterContents = new UserButtonDrop();
-            this.userShape2 = new Label();
+            this.sepContents = new Label();
             this.usBackupDate = new UserTextBox();
-            this.userShape4 = new UserShape();
+            this.usBackupDateLabel = new UserShape();
             this.pBottom.SuspendLayout();
             this.pAuto.SuspendLayout();
             ( (ISupportInitialize)this.dvEvent ).BeginInit();
@@ -464,19 +464,19 @@ namespace NorraTro.View.A7300.Event {
             this.usCurrIPAddr.Size = new Size( 110, 23 );
             this.usCurrIPAddr.TabIndex = 4;
             //
-            // userShape3
+            // usIPAddrLabel
             //
-            this.userShape3.Alignment = StringAlignment.Near;
-            this.userShape3.AllowNarrowSetWidth = true;
-            this.userShape3.CustomObject = null;
-            this.userShape3.Font = new Font( "Segoe UI", 9f );
-            this.userShape3.Location = new Point( 13, 30 );
-            this.userShape3.Name = "userShape3";
-            this.userShape3.Offset = new Point( 1, 0 );
-            this.userShape3.Shape = UserShape.ShapeType.Caption;
-            this.userShape3.Size = new Size( 75, 23 );
-            this.userShape3.TabIndex = 3;
-            this.userShape3.Text = "IP Address";
+            this.usIPAddrLabel.Alignment = StringAlignment.Near;
+            this.usIPAddrLabel.AllowNarrowSetWidth = true;
+            this.usIPAddrLabel.CustomObject = null;
+            this.usIPAddrLabel.Font = new Font( "Segoe UI", 9f );
+            this.usIPAddrLabel.Location = new Point( 13, 30 );
+            this.usIPAddrLabel.Name = "usIPAddrLabel";
+            this.usIPAddrLabel.Offset = new Point( 1, 0 );
+            this.usIPAddrLabel.Shape = UserShape.ShapeType.Caption;
+            this.usIPAddrLabel.Size = new Size( 75, 23 );
+            this.usIPAddrLabel.TabIndex = 3;
+            this.usIPAddrLabel.Text = "IP Address";
             //
             // ubClose
             //
@@ -694,7 +694,7 @@ namespace NorraTro.View.A7300.Event {
             this.flpCtrl.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.flpCtrl.BackColor = Color.FromArgb( 197, 210, 229 );
             this.flpCtrl.Controls.Add( this.ubdFilterContents );
-            this.flpCtrl.Controls.Add( this.userShape2 );
+            this.flpCtrl.Controls.Add( this.sepContents );
             this.flpCtrl.Controls.Add( this.ubdEventType );
             this.flpCtrl.FlowDirection = FlowDirection.RightToLeft;
             this.flpCtrl.Location = new Point( 318, 59 );
@@ -718,14 +718,14 @@ namespace NorraTro.View.A7300.Event {
             this.ubdFilterContents.ThemeBorderColor = Color.FromArgb( 235, 240, 247 );
             this.ubdFilterContents.Click += new EventHandler( this.UbdFilterContents_Click );
             //
-            // userShape2
+            // sepContents
             //
-            this.userShape2.BackColor = Color.FromArgb( 162, 183, 213 );
-            this.userShape2.Location = new Point( 152, 4 );
-            this.userShape2.Margin = new Padding( 4, 4, 1, 4 );
-            this.userShape2.Name = "userShape2";
-            this.userShape2.Size = new Size( 1, 16 );
-            this.userShape2.TabIndex = 1;
+            this.sepContents.BackColor = Color.FromArgb( 162, 183, 213 );
+            this.sepContents.Location = new Point( 152, 4 );
+            this.sepContents.Margin = new Padding( 4, 4, 1, 4 );
+            this.sepContents.Name = "sepContents";
+            this.sepContents.Size = new Size( 1, 16 );
+            this.sepContents.TabIndex = 1;
             //
             // usBackupDate
             //
@@ -740,33 +740,33 @@ namespace NorraTro.View.A7300.Event {
             this.usBackupDate.Size = new Size( 150, 23 );
             this.usBackupDate.TabIndex = 6;
             //
-            // userShape4
+            // usBackupDateLabel
             //
-            this.userShape4.Alignment = StringAlignment.Near;
-            this.userShape4.AllowNarrowSetWidth = true;
-            this.userShape4.CustomObject = null;
-            this.userShape4.Font = new Font( "Segoe UI", 9f );
-            this.userShape4.Location = new Point( 233, 30 );
-            this.userShape4.Margin = new Padding( 26, 3, 3, 3 );
-            this.userShape4.Name = "userShape4";
-            this.userShape4.Offset = new Point( 1, 0 );
-            this.userShape4.Shape = UserShape.ShapeType.Caption;
-            this.userShape4.Size = new Size( 75, 23 );
-            this.userShape4.TabIndex = 5;
-            this.userShape4.Text = "Backup Date";
+            this.usBackupDateLabel.Alignment = StringAlignment.Near;
+            this.usBackupDateLabel.AllowNarrowSetWidth = true;
+            this.usBackupDateLabel.CustomObject = null;
+            this.usBackupDateLabel.Font = new Font( "Segoe UI", 9f );
+            this.usBackupDateLabel.Location = new Point( 233, 30 );
+            this.usBackupDateLabel.Margin = new Padding( 26, 3, 3, 3 );
+            this.usBackupDateLabel.Name = "usBackupDateLabel";
+            this.usBackupDateLabel.Offset = new Point( 1, 0 );
+            this.usBackupDateLabel.Shape = UserShape.ShapeType.Caption;
+            this.usBackupDateLabel.Size = new Size( 75, 23 );
+            this.usBackupDateLabel.TabIndex = 5;
+            this.usBackupDateLabel.Text = "Backup Date";
             //
             // EventSystemViewV2
             //
             this.AutoScaleMode = AutoScaleMode.None;
             this.BackColor = SystemColors.Window;
             this.Controls.Add( this.usBackupDate );
-            this.Controls.Add( this.userShape4 );
+            this.Controls.Add( this.usBackupDateLabel );
             this.Controls.Add( this.mmEvent );
             this.Controls.Add( this.flpCtrl );
             this.Controls.Add( this.dvEvent );
             this.Controls.Add( this.usCurrIPAddr );
             this.Controls.Add( this.usTitle );
-            this.Controls.Add( this.userShape3 );
+            this.Controls.Add( this.usIPAddrLabel );
             this.Controls.Add( this.ubClose );
             this.Controls.Add( this.usRight );
             this.Controls.Add( this.usLeft );
