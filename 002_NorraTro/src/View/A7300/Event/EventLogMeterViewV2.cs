@@ -83,25 +83,25 @@ namespace NorraTro.View.A7300.Event
         {
             InitializeComponent();
             // _bizVScroll is created here, before OnLoad reads it for the filter legend colours.
-            this.InitializeVScroll(@dvEvent, mmEvent);
+            this.InitializeVScroll(dvEvent, mmEvent);
             this.dvEvent.InitializeSpread();
 
             foreach (DataGridViewColumn it in this.dvEvent.Columns)
                 it.DefaultCellStyle.Alignment = DataGridViewContentAlignment.TopCenter;
 
-            var ff = new Font(this.Font.FontFamily, 8f);
-            var ss = Color.FromArgb(55, 82, 110);
+            var font = new Font(this.Font.FontFamily, 8f);
+            var suppleColor = Color.FromArgb(55, 82, 110);
 
-            this.colDetail.DefaultCellStyle.Font = ff;
+            this.colDetail.DefaultCellStyle.Font = font;
             this.colDetail.DefaultCellStyle.Alignment = DataGridViewContentAlignment.TopLeft;
             this.colDetail.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleLeft;
 
-            this.colSupple.DefaultCellStyle.Font = ff;
+            this.colSupple.DefaultCellStyle.Font = font;
             this.colSupple.DefaultCellStyle.Alignment = DataGridViewContentAlignment.TopLeft;
-            this.colSupple.DefaultCellStyle.ForeColor = ss;
-            this.colSupple.DefaultCellStyle.SelectionForeColor = ss;
+            this.colSupple.DefaultCellStyle.ForeColor = suppleColor;
+            this.colSupple.DefaultCellStyle.SelectionForeColor = suppleColor;
             this.colSupple.HeaderCell.Style.Alignment = DataGridViewContentAlignment.MiddleLeft;
-            this.colSupple.HeaderCell.Style.ForeColor = ss;
+            this.colSupple.HeaderCell.Style.ForeColor = suppleColor;
         }
 
         protected override void OnLoad(EventArgs e)
@@ -116,17 +116,17 @@ namespace NorraTro.View.A7300.Event
 
             foreach (var pair in listQuality)
             {
-                var ii = this._cmFilterEventType.InnerControl.GetControlFrom(pair.Name);
-                if (ii == null)
+                var checkbox = this._cmFilterEventType.InnerControl.GetControlFrom(pair.Name);
+                if (checkbox == null)
                     continue;
 
                 // Filter items use the same colour per event type as the minimap. A type without a
                 // colour gets no legend swatch.
-                var cc = this._bizVScroll.GetColor(pair.Value);
-                if (cc == null)
+                var color = this._bizVScroll.GetColor(pair.Value);
+                if (color == null)
                     continue;
 
-                ii.PaintCustom = (ss, ee) => ss.PaintLegend(ee, cc.Value);
+                checkbox.PaintCustom = (ss, ee) => ss.PaintLegend(ee, color.Value);
             }
 
             this.colSupple.Visible = this.cbSupplementary.Checked;
