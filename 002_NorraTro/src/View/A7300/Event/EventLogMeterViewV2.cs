@@ -761,12 +761,12 @@ namespace NorraTro.View.A7300.Event
 
             // Dividing by the same factor built from the channel peak keeps each rounded value
             // inside short range before the cast.
-            var p1s = floats1.Select(f => Math.Round((double)(f / newScaleFactor[0]))).Select(f => (short)f).ToArray();
-            var p2s = floats2.Select(f => Math.Round((double)(f / newScaleFactor[1]))).Select(f => (short)f).ToArray();
-            var p3s = floats3.Select(f => Math.Round((double)(f / newScaleFactor[2]))).Select(f => (short)f).ToArray();
-            var p4s = floats4.Select(f => Math.Round((double)(f / newScaleFactor[3]))).Select(f => (short)f).ToArray();
-            var p5s = floats5.Select(f => Math.Round((double)(f / newScaleFactor[4]))).Select(f => (short)f).ToArray();
-            var p6s = floats6.Select(f => Math.Round((double)(f / newScaleFactor[5]))).Select(f => (short)f).ToArray();
+            var p1s = floats1.Select(f => Math.Round(f / newScaleFactor[0])).Select(f => (short)f).ToArray();
+            var p2s = floats2.Select(f => Math.Round(f / newScaleFactor[1])).Select(f => (short)f).ToArray();
+            var p3s = floats3.Select(f => Math.Round(f / newScaleFactor[2])).Select(f => (short)f).ToArray();
+            var p4s = floats4.Select(f => Math.Round(f / newScaleFactor[3])).Select(f => (short)f).ToArray();
+            var p5s = floats5.Select(f => Math.Round(f / newScaleFactor[4])).Select(f => (short)f).ToArray();
+            var p6s = floats6.Select(f => Math.Round(f / newScaleFactor[5])).Select(f => (short)f).ToArray();
 
             for (int i = 0; i < eventSamplingDataCount; i++)
             {
