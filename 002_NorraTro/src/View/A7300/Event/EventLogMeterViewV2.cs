@@ -589,7 +589,7 @@ namespace NorraTro.View.A7300.Event
                 // with a message.
                 if (src == null || src.VList == null || src.IList == null)
                 {
-                    MessageBox2.Show("Read failed due to incomplete data.", "Export as COMTRADE file", MessageBoxButtons.OK);
+                    MessageBox2.Show(_ContantsEvent.MESSAGE_NO_DATA_COMTRADE, _ContantsEvent.CAPTION_NO_DATA_COMTRADE, MessageBoxButtons.OK);
                     return;
                 }
 
