@@ -448,8 +448,7 @@ namespace NorraTro.View.A7300.Event
             if (row == null)
                 return;
 
-            var it = row.Tag;
-            StuffEvent64PQCurve ev = it as StuffEvent64PQCurve;
+            StuffEvent64PQCurve ev = row.Tag as StuffEvent64PQCurve;
             if (ev == null)
                 return;
 
@@ -512,8 +511,7 @@ namespace NorraTro.View.A7300.Event
             if (row == null)
                 return;
 
-            var it = row.Tag;
-            StuffEvent64PQCurve ev = it as StuffEvent64PQCurve;
+            StuffEvent64PQCurve ev = row.Tag as StuffEvent64PQCurve;
             if (ev == null)
                 return;
 
@@ -576,8 +574,7 @@ namespace NorraTro.View.A7300.Event
             if (row == null)
                 return;
 
-            var it = row.Tag;
-            StuffEvent64PQCurve ev = it as StuffEvent64PQCurve;
+            StuffEvent64PQCurve ev = row.Tag as StuffEvent64PQCurve;
             if (ev == null)
                 return;
 
