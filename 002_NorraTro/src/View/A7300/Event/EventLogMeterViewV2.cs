@@ -613,12 +613,12 @@ namespace NorraTro.View.A7300.Event
             ushort volt_secondary = 1900;
             float cycle_index = 5;
 
-            var xev = ev as StuffEvent64PQCurveStart;
-            if (xev != null)
+            var start = ev as StuffEvent64PQCurveStart;
+            if (start != null)
             {
-                volt_primary = xev.VPrimary;
-                volt_secondary = xev.VSecondary;
-                cycle_index = xev.CycleIndex;
+                volt_primary = start.VPrimary;
+                volt_secondary = start.VSecondary;
+                cycle_index = start.CycleIndex;
             }
             else
             {
@@ -745,10 +745,10 @@ namespace NorraTro.View.A7300.Event
             c.SaveFileType = res.FileType;
             c.TimeMultiplier = 1;
 
-            double msec = 0.6;
+            double seconds = 0.6;
             // Sample times in seconds, spread evenly over 0.6 s. Example: step = 0.6 / 4608 ≈
             // 130.2 µs, and the last sample sits at ≈ 0.59987 s.
-            var times = Enumerable.Range(0, eventSamplingDataCount).Select(f => msec * f / eventSamplingDataCount).ToArray();
+            var times = Enumerable.Range(0, eventSamplingDataCount).Select(f => seconds * f / eventSamplingDataCount).ToArray();
             var floats1 = waveform.VList.SelectMany(f => GetScaled(f.PhaseA, f.ScaleFactorA));
             var floats2 = waveform.VList.SelectMany(f => GetScaled(f.PhaseB, f.ScaleFactorB));
             var floats3 = waveform.VList.SelectMany(f => GetScaled(f.PhaseC, f.ScaleFactorC));
