@@ -834,21 +834,21 @@ namespace NorraTro.View.A7300.Event
 
         void UbdEventType_Click(object sender, EventArgs e)
         {
-            var dv = this.ubdEventType;
+            var button = this.ubdEventType;
             // Opens the menu right-aligned to the button and 1 px below it.
-            this._cmFilterEventType.Show(dv, dv.Width - this._cmFilterEventType.InnerControl.Width, dv.Height + 1);
+            this._cmFilterEventType.Show(button, button.Width - this._cmFilterEventType.InnerControl.Width, button.Height + 1);
         }
 
         void UbdEventSignal_Click(object sender, EventArgs e)
         {
-            var dv = this.ubdEventSignal;
-            this._cmFilterEventSignal.Show(dv, dv.Width - this._cmFilterEventSignal.InnerControl.Width, dv.Height + 1);
+            var button = this.ubdEventSignal;
+            this._cmFilterEventSignal.Show(button, button.Width - this._cmFilterEventSignal.InnerControl.Width, button.Height + 1);
         }
 
         void UbdEventFunction_Click(object sender, EventArgs e)
         {
-            var dv = this.ubdEventFunction;
-            this._cmFilterEventFunction.Show(dv, dv.Width - this._cmFilterEventFunction.InnerControl.Width, dv.Height + 1);
+            var button = this.ubdEventFunction;
+            this._cmFilterEventFunction.Show(button, button.Width - this._cmFilterEventFunction.InnerControl.Width, button.Height + 1);
         }
 
         void UbdTrend_Click(object sender, EventArgs e) => this.ShowTrend(true);
