@@ -80,7 +80,6 @@ namespace NorraTro.View.A7300.Event {
                 column.DefaultCellStyle.Alignment = DataGridViewContentAlignment.TopCenter;
 
             Font font = new Font( this.Font.FontFamily, 8f );
-            Color  back = Color.FromArgb( 55, 82, 110 );
 
             colDetail.DefaultCellStyle.Font      = font;
             colDetail.DefaultCellStyle.Alignment = DataGridViewContentAlignment.TopLeft;
