@@ -12,7 +12,7 @@ namespace FenvaLix.SLDEditor.Biz
     public class ZindexHandler
     {
         // Items are created at z-index 9; the top item keeps it, so a new item still lands on top.
-        private const int TOP_LEVEL = 9;
+        internal const int TOP_LEVEL = 9;
 
         public void ZindexAction(List<SLDContentControl> allItems, List<SLDContentControl> seletedItems, SLDContentControl mainItem, GuideType type)
         {

@@ -114,12 +114,12 @@ namespace FenvaLix.SLDEditor.Templates
             LocationChange();
             // Every control starts at z-index 9, which the focus logic later stores as its resting
             // level.
-            Panel.SetZIndex(this, 9);
+            Panel.SetZIndex(this, Biz.ZindexHandler.TOP_LEVEL);
             if(Ctrl.Angle != 0)
             {
                 AngleChanged();
             }
-            PreviewMouseDown += (sender, e) =>
+            PreviewMouseDown += (senders, ee) =>
             {
                 // Clicks select only in normal mode, so in line mode a click does not change the
                 // selection.

@@ -89,15 +89,15 @@ namespace FenvaLix.SLDEditor.ViewModels
         {
             foreach (var ctrl in collections)
             {
-                (ctrl.Content as RadioButton).Checked += (sender, e) =>
+                (ctrl.Content as RadioButton).Checked += (ss, ee) =>
                 {
                     // The selected symbol is the item that hosts the radio button, found through
                     // its Parent, not the button itself.
-                    ModelItem.SelectedSymbol = ((sender as RadioButton).Parent as Templates.ComponentMenuItem);
+                    ModelItem.SelectedSymbol = ((ss as RadioButton).Parent as Templates.ComponentMenuItem);
                     ModelItem.MenuState = MenuType.Symbol;
                 };
 
-                (ctrl.Content as RadioButton).Unchecked += (sender, e) =>
+                (ctrl.Content as RadioButton).Unchecked += (ss, ee) =>
                 {
                     // Only a symbol state falls back to Normal; unchecking a radio button while
                     // drawing a line leaves Line in place.

@@ -340,7 +340,7 @@ namespace FenvaLix.SLDEditor.ViewModels
             // properties panel through its CollectionChanged handler.
             SettingView.SetSeletedItem(SelectedItems);
             CanvasSettingView = App.Services.GetService(typeof(CanvasSettingViewModel)) as CanvasSettingViewModel;
-            CanvasSettingView.CallFormClose += (sender, e) =>
+            CanvasSettingView.CallFormClose += (ss, ee) =>
             {
                 CanvasSettingViewVisible = false;
             };

@@ -79,7 +79,7 @@ namespace FenvaLix.SLDEditor.ViewModels
             ModelItem.BtnCanvasSetting_CheckedChanged = new RelayCommand<object>(BtnCanvasSetting_CheckedChanged); 
             ModelItem.PopupCanvasSetting_Closed = new RelayCommand<object>(PopupCanvasSetting_Closed); 
 
-            ModelItem.GuideView.GuideAction += (sender, type) => 
+            ModelItem.GuideView.GuideAction += (ss, type) => 
             { 
                 switch (type) 
                 { 
@@ -141,7 +141,7 @@ namespace FenvaLix.SLDEditor.ViewModels
                 } 
             })); 
 
-            ModelItem.SelectableArea.GetIncludedCtrl += (sender, e) => 
+            ModelItem.SelectableArea.GetIncludedCtrl += (ss, ee) => 
             { 
                 CheckInnerItems(); 
                 // This flag keeps the following canvas mouse-up from immediately clearing the
@@ -150,16 +150,16 @@ namespace FenvaLix.SLDEditor.ViewModels
             }; 
  
             ModbusManager.LoadResponse += ModbusManager_LoadResponse; 
-            ModbusManager.SaveResponse += (sender, e) => 
+            ModbusManager.SaveResponse += (ss, ee) => 
             { 
-                if (sender is ModbusService ms)  
+                if (ss is ModbusService ms)  
                 { 
                 } 
             }; 
           
-            ModbusManager.IpAddressChanged += (sender, e) => 
+            ModbusManager.IpAddressChanged += (ss, ee) => 
             { 
-                if (sender is ModbusService ms) 
+                if (ss is ModbusService ms) 
                 { 
                     // Whether the IP was empty is captured before the dispatcher call, because
                     // ModelItem.IpAddress is overwritten inside it.
@@ -235,9 +235,9 @@ namespace FenvaLix.SLDEditor.ViewModels
             ModbusManager.InitIpAddress(); 
         } 
  
-        void ModbusManager_LoadResponse(object sender, bool e) 
+        void ModbusManager_LoadResponse(object ss, bool ee) 
         { 
-            if (sender is ModbusService ms) 
+            if (ss is ModbusService ms) 
             { 
                 // Load responses may arrive on a non-UI thread, so canvas work is marshalled to
                 // the dispatcher. The main window's Tag is expected to hold the canvas
@@ -818,15 +818,15 @@ namespace FenvaLix.SLDEditor.ViewModels
             var sldControl = new SLDContentControl(item); 
             sldControl.SettingItems = SettingElement.CreateSettingItems(sldControl.Ctrl);
 
-            sldControl.FocusChangedContentControl += (sender, e) =>  
+            sldControl.FocusChangedContentControl += (ss, ee) =>  
             { 
-                if (sender is not SLDContentControl newItem) return; 
+                if (ss is not SLDContentControl newItem) return; 
                 SetSelectedItem(newItem); 
             }; 
 
-            sldControl.LocationChanged += (sender, offset) =>  
+            sldControl.LocationChanged += (ss, offset) =>  
             { 
-                if (sender is not SLDContentControl tmpSld) return;             
+                if (ss is not SLDContentControl tmpSld) return;             
                 // If any selected item would leave the canvas, the whole group stays put. The
                 // sender has already moved, so its check uses a zero offset and its own move is
                 // undone. Otherwise every other selected item is shifted by the same delta.
@@ -843,9 +843,9 @@ namespace FenvaLix.SLDEditor.ViewModels
                 }                 
             }; 
  
-            sldControl.WidthChanged += (sender, change) =>  
+            sldControl.WidthChanged += (ss, change) =>  
             { 
-                if (sender is not SLDContentControl tmpSld) return; 
+                if (ss is not SLDContentControl tmpSld) return; 
                 // Group resizing only applies to Data and Label items. If any of them would go out
                 // of bounds, the sender's move and resize are rolled back. Other items that would
                 // fall below their MinWidth are skipped, not clamped.
@@ -1059,9 +1059,9 @@ namespace FenvaLix.SLDEditor.ViewModels
         #endregion _SelectableArea... 
 
         #region _Common...  
-         Point GetLocation(MouseEventArgs args, ItemsControl ic)  
+         Point GetLocation(MouseEventArgs ee, ItemsControl ic)  
         { 
-            var tempLoc = args.GetPosition(ic); 
+            var tempLoc = ee.GetPosition(ic); 
             // Mouse positions are rounded to whole pixels, so components start on integer
             // coordinates.
             tempLoc.X = Math.Round(tempLoc.X, 0); 
