@@ -12,7 +12,7 @@ using Xunit;
 namespace FenvaLix.SLDEditor.Tests
 {
     /// <summary>
-    /// Editor jobs 2 to 5 against the meter stand-in, through BizModbus as ModbusService uses it
+    /// Connect, refresh, load and save against the meter stand-in, through BizModbus as ModbusService uses it
     /// (ModbusService finds its settings folder only on Windows, and StuffXml needs WPF to
     /// serialize, so the file is checked as bytes).
     /// </summary>

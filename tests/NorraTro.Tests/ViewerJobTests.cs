@@ -77,7 +77,7 @@ namespace NorraTro.Tests
         [Fact]
         public void SystemLogShowsBackupRefreshesAndCloses()
         {
-            var db = Backup.Create("Job2-127.0.0.1-20240131_12_00_00");
+            var db = Backup.Create("SystemLog-127.0.0.1-20240131_12_00_00");
             Backup.Exec(db, "INSERT INTO SystemLog VALUES (1, 1706702400000, 1, 'boot'), (2, 1706702460000, 4, 'VT changed')");
             using (var form = new FormViewerA7300())
             {
@@ -112,7 +112,7 @@ namespace NorraTro.Tests
         [Fact]
         public void MeterLogFiltersBySignalAndShowsSupplement()
         {
-            var db = MeterBackup("Job8-127.0.0.1-20240131_12_00_00");
+            var db = MeterBackup("MeterFilters-127.0.0.1-20240131_12_00_00");
             using (var form = new FormViewerA7300())
             {
                 var view = new EventLogMeterViewV2 { Alias = DaldadexType.A7300 };
@@ -131,7 +131,7 @@ namespace NorraTro.Tests
         [Fact]
         public void TrendAndWaveformPopupsDrawTheSelectedEvent()
         {
-            var db = MeterBackup("Job11-127.0.0.1-20240131_12_00_00");
+            var db = MeterBackup("Popups-127.0.0.1-20240131_12_00_00");
             using (var form = new FormViewerA7300())
             {
                 var view = new EventLogMeterViewV2 { Alias = DaldadexType.A7300 };
@@ -153,7 +153,7 @@ namespace NorraTro.Tests
         [Fact]
         public void ExportWritesConfigurationAndData()
         {
-            var db = MeterBackup("Job14-127.0.0.1-20240131_12_00_00");
+            var db = MeterBackup("Export-127.0.0.1-20240131_12_00_00");
             var cfg = Path.Combine(Path.GetDirectoryName(db), "export.cfg");
             var dat = Path.ChangeExtension(cfg, ".dat");
             File.Delete(cfg);
