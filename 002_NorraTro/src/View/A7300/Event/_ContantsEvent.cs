@@ -20,7 +20,7 @@ namespace NorraTro.View.A7300.Event
 
             try
             {
-                string FolderName = Path.GetFileName(Path.GetDirectoryName(path)); ;
+                string FolderName = Path.GetFileName(Path.GetDirectoryName(path));
 
                 // The regex accepts octets up to 999, so the address is not range-checked.
                 Match m = _rFolder.Match(FolderName);
